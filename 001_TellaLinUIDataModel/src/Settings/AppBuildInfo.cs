@@ -24,6 +24,11 @@ namespace TellaLin.UIDataModel.Settings
         /// <summary>
         /// Release Build
         /// </summary>
-        ReleaseBuild
+        ReleaseBuild,
+
+        /// <summary>
+        /// The release build, as ApplicationHelper names it.
+        /// </summary>
+        Entire = ReleaseBuild
     }
 }

@@ -1,0 +1,7 @@
+namespace PrilaVia.Utils
+{
+	/// <summary>
+	/// A method without arguments and result.
+	/// </summary>
+	public delegate void Action();
+}
