@@ -7,7 +7,6 @@ namespace TellaLin.WebServicesClient
     using TellaLin.Dao;
     using TellaLin.Dao.Core;
     using TellaLin.Dao.Users;
-    using TellaLin.Dao.Users.Helpers;
     using TellaLin.Interfaces.Core;
     using TellaLin.Interfaces.SummaryService;
     using TellaLin.WebServicesClient.Generic;

@@ -14,6 +14,16 @@ namespace TellaLin.Dao.Projects
 	}
 
 	/// <summary>
+	/// A task of a project, as the services hand it on.
+	/// </summary>
+	[Serializable]
+	public class TaskStub : EntityStub, ITask
+	{
+		/// <summary>What the task is, as listed for the user.</summary>
+		public string Description { get; set; }
+	}
+
+	/// <summary>
 	/// A project that time is logged for.
 	/// </summary>
 	public interface IProject : IAuditEntity
