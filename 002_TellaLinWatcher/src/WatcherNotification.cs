@@ -4,7 +4,6 @@ using System.IO;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
-using PrilaVia.IO;
 using PrilaVia.Utils;
 using PrilaVia.Windows;
 using TellaLin.ClientFacade;
@@ -182,7 +181,7 @@ namespace TellaLin.Watcher
 				if (IsConnected)
 				{
 					Factory.DatabaseProvider.IsDatabaseValid(Connection);
-					TellaLinHelper.CheckLicense(this, Connection, ApplicationHelper.Identity.Value, Factory.TpClientLicensingService);
+					TellaLinHelper.CheckLicense(this, Connection, ApplicationHelper.Identity.Value, Factory.TpClientLicensingService, UserRights.View);
 
 					QueryPasswordDialog queryPassword = new QueryPasswordDialog(Connection, ApplicationHelper.Principal.Value);
 					try

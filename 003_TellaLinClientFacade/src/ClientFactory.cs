@@ -9,7 +9,7 @@ using TellaLin.ClientInterfaces.HolidayService;
 using TellaLin.ClientInterfaces.LocalizationProvider;
 using TellaLin.ClientInterfaces.ReportService;
 using TellaLin.ClientInterfaces.WebUpdateService;
-using TellaLin.Facade.Factory;
+using static TellaLin.Facade.Factory;
 
 namespace TellaLin.ClientFacade {
     public class ClientFactory {
@@ -42,7 +42,7 @@ namespace TellaLin.ClientFacade {
 
             private string StartUpPath {
                 get {
-                    string startupPath = Path.GetDirectoryName(GetType().Assembly.CodeBase);
+                    string startupPath = Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath);
 
                     if (startupPath.EndsWith(@"\bin")) {
                         startupPath = startupPath.Substring(0, startupPath.Length - 4);

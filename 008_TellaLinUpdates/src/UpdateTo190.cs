@@ -7,7 +7,6 @@ using TellaLin.Dao;
 using TellaLin.Dao.Core;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
-using TellaLin.Entities.Impl;
 using TellaLin.Facade;
 using TellaLin.Updates.UpdateHelper;
 

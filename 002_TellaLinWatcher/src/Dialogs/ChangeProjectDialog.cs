@@ -10,7 +10,6 @@ using TellaLin.Dao.Enums;
 using TellaLin.Dao.Users;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Utils;
-using TellaLin.UIDataModel.Databinding;
 using TellaLin.Facade;
 using TellaLin.Watcher.Properties;
 using TellaLin.Dao.Settings;

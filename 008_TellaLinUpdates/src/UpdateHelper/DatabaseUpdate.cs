@@ -148,7 +148,7 @@ namespace TellaLin.Updates.UpdateHelper
 			{
 				// CodeBase is a file URI. Taking the directory part and then LocalPath turns it
 				// into a plain folder path for building the SqlScripts path.
-				Uri uri   = new Uri(Path.GetDirectoryName(this.GetType().Assembly.CodeBase));
+				Uri uri   = new Uri(Path.GetDirectoryName(new Uri(this.GetType().Assembly.CodeBase).LocalPath));
 				return uri.LocalPath;
 			}
 		}

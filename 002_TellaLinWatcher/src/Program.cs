@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+using TellaLin.Xtras;
+
+namespace TellaLin.Watcher
+{
+	/// <summary>
+	/// Starts the Watcher: the tray program that logs work and break time.
+	/// </summary>
+	public static class Program
+	{
+		[STAThread]
+		public static void Main(string[] args)
+		{
+			TellaLinHelper.StartApplication(delegate
+			{
+				using (WatcherNotification watcher = new WatcherNotification())
+				{
+					watcher.ParseParameters(args);
+					watcher.InitialLoad();
+					watcher.FirstStart();
+					watcher.Visible = true;
+					Application.Run();
+				}
+			});
+		}
+	}
+}
