@@ -12,6 +12,9 @@ namespace TellaLin.Watcher
 		[STAThread]
 		public static void Main(string[] args)
 		{
+			// Mono fixes a default principal at the first read of Thread.CurrentPrincipal unless
+			// there is none by policy; TellaLinHelper then sets the TellaLin principal itself.
+			AppDomain.CurrentDomain.SetPrincipalPolicy(System.Security.Principal.PrincipalPolicy.NoPrincipal);
 			TellaLinHelper.StartApplication(delegate
 			{
 				using (WatcherNotification watcher = new WatcherNotification())
