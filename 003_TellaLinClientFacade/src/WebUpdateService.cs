@@ -1,7 +1,6 @@
 using System;
 using System.Configuration;
 using System.Net;
-using System.Reflection;
 using System.Xml;
 using Microsoft.Win32;
 using TellaLin.ClientInterfaces.WebUpdateService;
@@ -94,8 +93,8 @@ namespace TellaLin.ClientFacade
 
 		/// <summary>
 		/// Records the check, reads the update information (through the proxy where set) and
-		/// tells whether its version is newer than the running program's. An unreachable address
-		/// throws.
+		/// tells whether its version is newer than the running client's (this library's, which
+		/// ships with every program of the client). An unreachable address throws.
 		/// </summary>
 		public bool IsUpdateAvailable(out WebUpdateInfo info, out WebUpdateCheckEnum result)
 		{
@@ -127,8 +126,7 @@ namespace TellaLin.ClientFacade
 				XmlElement update = document.DocumentElement;
 				info = new WebUpdateInfo(update.GetAttribute("application"), update.GetAttribute("version"), update.GetAttribute("download"), update.GetAttribute("info"));
 			}
-			Assembly program = Assembly.GetEntryAssembly() ?? typeof(WebUpdateService).Assembly;
-			return info.CompareTo(program.GetName().Version) > 0;
+			return info.CompareTo(typeof(WebUpdateService).Assembly.GetName().Version) > 0;
 		}
 	}
 }
