@@ -9,7 +9,6 @@ using Xunit;
 
 namespace TellaLin.Tests
 {
-	[Collection("Registry")]
 	public class WebUpdateTests
 	{
 		/// <summary>Serves one update document on 127.0.0.1:18089 while the action runs.</summary>
@@ -98,7 +97,6 @@ namespace TellaLin.Tests
 		}
 	}
 
-	[Collection("Registry")]
 	public class LocalizationProviderTests
 	{
 		[Fact]
