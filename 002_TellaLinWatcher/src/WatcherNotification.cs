@@ -80,7 +80,7 @@ namespace TellaLin.Watcher
 			EntryIsTooLong
 		}
 
-		readonly IntPtr handle = IntPtr.Zero;
+		readonly IntPtr handle = new Control().Handle; // a window of its own: Mono's MessageBox needs its owner to be a control
 		ITpWatcherSettings settings;
 		DateTime sessionLocked = DateTime.MinValue;
 		TimeEntryLoggingState loggingState = TimeEntryLoggingState.StandBy;
