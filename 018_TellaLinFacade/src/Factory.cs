@@ -1,3 +1,5 @@
+using System;
+using Spring.Aop.Framework;
 using TellaLin.Business;
 using TellaLin.Interfaces;
 using TellaLin.Interfaces.ConfigurationProvider;
@@ -9,12 +11,14 @@ using TellaLin.Interfaces.SummaryService;
 using TellaLin.Interfaces.TimeEntrfyLoggingService;
 using TellaLin.Interfaces.UserService;
 using TellaLin.WebServicesClient;
+using TellaLin.WebServicesClient.Core;
 
 namespace TellaLin.Facade
 {
 	/// <summary>
 	/// Hands out the services: each is the Switch that routes its calls to the local service
-	/// or, on a web connection, to the web server.
+	/// or, on a web connection, to the web server, behind a proxy that passes every call
+	/// through the RemoteExceptionAdvisor.
 	/// </summary>
 	public static class Factory
 	{
@@ -28,6 +32,26 @@ namespace TellaLin.Facade
 		private static readonly WorkModelServiceSwitch workModelService = new WorkModelServiceSwitch(new WorkModelService());
 		private static readonly ISummaryServiceCache summaryServiceCache = new SummaryServiceCache();
 
+		private static readonly RemoteExceptionAdvisor advisor = new RemoteExceptionAdvisor();
+		private static readonly System.Collections.Generic.Dictionary<object, object> proxies = new System.Collections.Generic.Dictionary<object, object>();
+
+		/// <summary>The service behind a proxy that passes its calls through the advisor; one proxy a service.</summary>
+		private static T Advised<T>(T service)
+		{
+			lock (proxies)
+			{
+				object proxy;
+				if (!proxies.TryGetValue(service, out proxy))
+				{
+					ProxyFactory factory = new ProxyFactory(service, typeof(T));
+					factory.AddAdvice(advisor);
+					proxy = factory.GetProxy();
+					proxies[service] = proxy;
+				}
+				return (T)proxy;
+			}
+		}
+
 		/// <summary>The technical log.</summary>
 		public static ITechLogService TechLogService
 		{
@@ -36,37 +60,37 @@ namespace TellaLin.Facade
 
 		public static IDatabaseProvider DatabaseProvider
 		{
-			get { return databaseProvider; }
+			get { return Advised<IDatabaseProvider>(databaseProvider); }
 		}
 
 		public static ILicensingService TpClientLicensingService
 		{
-			get { return licensingService; }
+			get { return Advised<ILicensingService>(licensingService); }
 		}
 
 		public static IConfigurationProvider ConfigurationProvider
 		{
-			get { return configurationProvider; }
+			get { return Advised<IConfigurationProvider>(configurationProvider); }
 		}
 
 		public static ITimeEntryLoggingService TimeEntryLoggingService
 		{
-			get { return timeEntryLoggingService; }
+			get { return Advised<ITimeEntryLoggingService>(timeEntryLoggingService); }
 		}
 
 		public static IProjectService ProjectService
 		{
-			get { return projectService; }
+			get { return Advised<IProjectService>(projectService); }
 		}
 
 		public static IUserService UserService
 		{
-			get { return userService; }
+			get { return Advised<IUserService>(userService); }
 		}
 
 		public static IWorkModelService WorkModelService
 		{
-			get { return workModelService; }
+			get { return Advised<IWorkModelService>(workModelService); }
 		}
 
 		public static ISummaryServiceCache SummaryServiceCache
