@@ -14,8 +14,12 @@ namespace TellaLin.WebServicesClient.Core
     {
         private static readonly Dictionary<string, AutoResetEvent> connectionStates = new Dictionary<string, AutoResetEvent>();
 
+        [System.ThreadStatic]
+        private static List<string> turnsHeld;
+
         /// <summary>
-        /// Lets a call on a web connection wait its turn among the calls for that connection; a
+        /// Lets a call on a web connection wait its turn among the calls for that connection (a
+        /// call the service makes within its own turn, on the same thread, goes on in it); a
         /// SOAP fault comes back as the exception the server sent; a failed connection is handed,
         /// as a TellaLinWebException with the connection's wait handle, to the service's
         /// ConnectionFailed handler, which decides whether the call is tried again. Calls on
@@ -26,7 +30,9 @@ namespace TellaLin.WebServicesClient.Core
             ITellaLinConnection connection = null;
             foreach (object argument in invocation.Arguments)
                 connection = connection ?? argument as ITellaLinConnection;
-            if (connection == null || connection.TpDatabaseType != TpDatabaseType.TPWDB20)
+            if (turnsHeld == null)
+                turnsHeld = new List<string>();
+            if (connection == null || connection.TpDatabaseType != TpDatabaseType.TPWDB20 || turnsHeld.Contains(connection.ConnectionString))
                 return invocation.Proceed();
 
             while (true)
@@ -34,6 +40,7 @@ namespace TellaLin.WebServicesClient.Core
                 AutoResetEvent waitHandle;
                 lock (connectionStates)
                     waitHandle = WaitToConnect(connection.ConnectionString);
+                turnsHeld.Add(connection.ConnectionString);
                 try
                 {
                     return invocation.Proceed();
@@ -51,6 +58,7 @@ namespace TellaLin.WebServicesClient.Core
                 }
                 finally
                 {
+                    turnsHeld.Remove(connection.ConnectionString);
                     waitHandle.Set();
                 }
             }

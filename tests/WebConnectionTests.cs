@@ -1,0 +1,91 @@
+using System;
+using System.Threading;
+using TellaLin.Dao;
+using TellaLin.Dao.Licensing;
+using TellaLin.Dao.Users;
+using TellaLin.Facade;
+using TellaLin.Interfaces.Core;
+using TellaLin.WebServer;
+using Xunit;
+
+namespace TellaLin.Tests
+{
+	/// <summary>The services on a web connection (TPWDB20) to the stand-in web server.</summary>
+	public class WebConnectionTests
+	{
+		static TellaLinConnection Web(int port)
+		{
+			TellaLinConnection web = new TellaLinConnection();
+			web.TpDatabaseType = TpDatabaseType.TPWDB20;
+			web.Url = "http://127.0.0.1:" + port;
+			web.ExtendWebServiceUrl = "TellaLin";
+			web.DbAlias = "Test";
+			web.Password = "secret";
+			web.UserName = Environment.UserName;
+			web.ConnectionString = web.QualifiedUrl + "/" + web.DbAlias;
+			return web;
+		}
+
+		[Fact]
+		public void CallsOverTheWebReturnWhatTheLocalServiceReturns()
+		{
+			TestDatabase db = new TestDatabase();
+			using (new SoapServer(18095, db.Connection.ConnectionString, "Test", "secret"))
+			{
+				TellaLinConnection web = Web(18095);
+				IUser user = Factory.UserService.LoadUser(web, db.User.Id);
+				Assert.Equal(db.User.LogonName, user.LogonName);
+				Assert.Equal(db.User.Rights, user.Rights);
+				Assert.Equal(db.User.Id, Factory.UserService.GetCurrentUser(web).Id);
+
+				Factory.TimeEntryLoggingService.StartWorkTimeLogging(web, db.User.Id, db.Alpha.Id, "Design");
+				Assert.Equal("Alpha", Factory.TimeEntryLoggingService.LoadActiveTimeEntry(db.Connection, db.User.Id).ProjectName);
+				Assert.Equal("Design", Factory.TimeEntryLoggingService.LoadActiveTimeEntry(web, db.User.Id).Description);
+
+				int daysLeft;
+				Assert.Equal(LicensingState.Demo, Factory.TpClientLicensingService.GetLicensingState(web, db.User.Id, out daysLeft));
+			}
+		}
+
+		[Fact]
+		public void ExceptionOnTheServerArrivesAsItsOwnType()
+		{
+			TestDatabase db = new TestDatabase();
+			using (new SoapServer(18096, db.Connection.ConnectionString, "Test", "secret"))
+			{
+				Assert.Throws<MethodNotAvailableException>(() => Factory.ProjectService.DeleteProject(Web(18096), db.Alpha.Id));
+				TellaLinConnection wrongPassword = Web(18096);
+				wrongPassword.Password = "guess";
+				Assert.Throws<TellaLinException>(() => Factory.UserService.LoadUser(wrongPassword, db.User.Id));
+			}
+		}
+
+		[Fact]
+		public void RefusedConnectionGoesToTheHandlerAndIsTriedAgain()
+		{
+			TestDatabase db = new TestDatabase();
+			SoapServer server = null;
+			int failures = 0;
+			Factory.OnConnectionFailed = (connection, exception, wait) =>
+			{
+				failures++;
+				Assert.IsType<TellaLin.Interfaces.WebServiceProvider.TellaLinWebException>(exception);
+				server = new SoapServer(18097, db.Connection.ConnectionString, "Test", "secret");
+				return true;
+			};
+			try
+			{
+				Assert.Equal(db.User.LogonName, Factory.UserService.LoadUser(Web(18097), db.User.Id).LogonName);
+				Assert.Equal(1, failures);
+
+				server.Dispose();
+				Factory.OnConnectionFailed = (connection, exception, wait) => false;
+				Assert.Throws<TellaLin.Interfaces.WebServiceProvider.TellaLinWebException>(() => Factory.UserService.LoadUser(Web(18097), db.User.Id));
+			}
+			finally
+			{
+				Factory.OnConnectionFailed = null;
+			}
+		}
+	}
+}
