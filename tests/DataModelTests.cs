@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using System.IO;
 using PrilaVia.Model.PublicHolidays;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Security;
@@ -142,51 +141,24 @@ namespace TellaLin.Tests
 
 	public class ConfigurationSectionTests
 	{
-		const string Config = @"<?xml version=""1.0"" encoding=""utf-8""?>
-<configuration>
-  <configSections>
-    <section name=""uipAppSettings"" type=""TellaLin.UIDataModel.Settings.AppSettings, TellaLin"" />
-    <section name=""uipReports"" type=""TellaLin.UIDataModel.Reports.ReportsSection, TellaLin"" />
-    <section name=""uipWebUpdate"" type=""TellaLin.UIDataModel.WebUpdate.WebUpdateSection, TellaLin"" />
-  </configSections>
-  <uipAppSettings buildInfo=""BetaBuild"" />
-  <uipReports reportDefinition=""reports.xml"">
-    <add name=""Month"" key=""month"" type=""UserBased"" file=""month.rdl"" roles=""View,Admin"" />
-    <add name=""Users"" key=""users"" file=""users.rdl"" />
-  </uipReports>
-  <uipWebUpdate Release=""http://127.0.0.1:8089/release.xml"" Beta=""http://127.0.0.1:8089/beta.xml"" />
-</configuration>";
-
 		[Fact]
-		public void SectionsAreReadFromAConfigFile()
+		public void SectionsAreReadFromTheConfigFile()
 		{
-			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".config");
-			File.WriteAllText(file, Config);
-			try
-			{
-				ExeConfigurationFileMap map = new ExeConfigurationFileMap();
-				map.ExeConfigFilename = file;
-				Configuration configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+			AppSettings app = (AppSettings)ConfigurationManager.GetSection(AppSettings.Section);
+			Assert.Equal(AppBuildInfo.BetaBuild, app.BuildInfo);
 
-				AppSettings app = (AppSettings)configuration.GetSection(AppSettings.Section);
-				Assert.Equal(AppBuildInfo.BetaBuild, app.BuildInfo);
+			ReportsSection reports = (ReportsSection)ConfigurationManager.GetSection(ReportsSection.Section);
+			Assert.Equal("reports.xml", reports.ReportDefinition);
+			Assert.Equal(2, reports.Reports.Count);
+			Assert.Equal("month.rdl", reports.Reports["month"].File);
+			Assert.Equal("View,Admin", reports.Reports["month"].Roles);
+			Assert.Equal(ReportType.UserBased, reports.Reports["users"].Type);
+			Assert.Null(reports.Reports["missing"]);
 
-				ReportsSection reports = (ReportsSection)configuration.GetSection(ReportsSection.Section);
-				Assert.Equal("reports.xml", reports.ReportDefinition);
-				Assert.Equal(2, reports.Reports.Count);
-				Assert.Equal("month.rdl", reports.Reports["month"].File);
-				Assert.Equal("View,Admin", reports.Reports["month"].Roles);
-				Assert.Null(reports.Reports["missing"]);
-
-				WebUpdateSection update = (WebUpdateSection)configuration.GetSection(WebUpdateSection.Section);
-				Assert.Equal("http://127.0.0.1:8089/release.xml", update.Release);
-				Assert.Equal("http://127.0.0.1:8089/beta.xml", update.Beta);
-				Assert.True(string.IsNullOrEmpty(update.Nightly));
-			}
-			finally
-			{
-				File.Delete(file);
-			}
+			WebUpdateSection update = (WebUpdateSection)ConfigurationManager.GetSection(WebUpdateSection.Section);
+			Assert.Equal("http://127.0.0.1:18089/release.xml", update.Release);
+			Assert.Equal("http://127.0.0.1:18090/beta.xml", update.Beta);
+			Assert.True(string.IsNullOrEmpty(update.Nightly));
 		}
 	}
 

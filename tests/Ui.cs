@@ -82,3 +82,39 @@ namespace TellaLin.Tests
 		}
 	}
 }
+
+namespace System.Runtime.CompilerServices
+{
+	/// <summary>Lets the compiler emit the module initializer below (net48 lacks the attribute).</summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	internal sealed class ModuleInitializerAttribute : Attribute
+	{
+	}
+}
+
+namespace TellaLin.Tests
+{
+	internal static class TestSetup
+	{
+		private static readonly System.Reflection.FieldInfo configSystemField = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+		private static object configSystem;
+
+		/// <summary>Keeps the configuration system the test host starts with.</summary>
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void Initialize()
+		{
+			System.Configuration.ConfigurationManager.GetSection(TellaLin.UIDataModel.WebUpdate.WebUpdateSection.Section);
+			configSystem = configSystemField.GetValue(null);
+		}
+
+		/// <summary>
+		/// Puts the test host's configuration back: under Mono, System.Web's configuration takes
+		/// over ConfigurationManager once the SOAP code has run, and the sections of the test's
+		/// config file are not found any more.
+		/// </summary>
+		internal static void RestoreConfiguration()
+		{
+			configSystemField.SetValue(null, configSystem);
+		}
+	}
+}

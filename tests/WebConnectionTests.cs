@@ -11,8 +11,13 @@ using Xunit;
 namespace TellaLin.Tests
 {
 	/// <summary>The services on a web connection (TPWDB20) to the stand-in web server.</summary>
-	public class WebConnectionTests
+	public class WebConnectionTests : IDisposable
 	{
+		public void Dispose()
+		{
+			TestSetup.RestoreConfiguration();
+		}
+
 		static TellaLinConnection Web(int port)
 		{
 			TellaLinConnection web = new TellaLinConnection();

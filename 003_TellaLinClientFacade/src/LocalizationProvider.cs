@@ -31,6 +31,7 @@ namespace TellaLin.ClientFacade
 						key.DeleteValue("Culture", false);
 					else
 						key.SetValue("Culture", value.Name);
+					key.Flush();
 				}
 			}
 		}

@@ -74,6 +74,7 @@ namespace TellaLin.ClientFacade
 				key.SetValue("Domain", this.Domain ?? string.Empty);
 				key.SetValue("User", this.User ?? string.Empty);
 				key.SetValue("Password", this.Password ?? string.Empty);
+				key.Flush();
 			}
 		}
 	}
