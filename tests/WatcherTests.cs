@@ -217,6 +217,38 @@ namespace TellaLin.Tests
 		}
 
 		[Fact]
+		public void ScreenSaverCountsAsBreak()
+		{
+			using (WatcherNotification watcher = Start(false))
+			{
+				Factory.TimeEntryLoggingService.StartWorkTimeLogging(db.Connection, db.User.Id, db.Alpha.Id, "Design");
+				Call(watcher, "UpdateLoggingState");
+				Call(watcher, "OnScreenSaverChange", TellaLin.Watcher.Threads.ScreenSaverState.ScreenSaverActivated);
+				Assert.Equal(TimeEntryLoggingState.WorkTimePaused, State);
+				Call(watcher, "OnScreenSaverChange", TellaLin.Watcher.Threads.ScreenSaverState.ScreenSaverDisabled);
+				Assert.Equal(TimeEntryLoggingState.InProgress, State);
+			}
+		}
+
+		[Fact]
+		public void PrincipalSwitchesToAnotherUserAfterHisPassword()
+		{
+			TellaLin.Dao.Users.IUser other = Factory.UserService.CreateUser(db.Connection, "other");
+			other.Md5PassHash = AraCrypt.Md5Crypt.ComputeHash("pass");
+			Factory.UserService.SaveUser(db.Connection, other);
+			using (WatcherNotification watcher = Start(false))
+			{
+				Ui.Answering(() => watcher.ParseParameters(new[] { "/principal", "other" }), form =>
+				{
+					Ui.Field<TextBox>(form, "txtPassword").Text = "pass";
+					Ui.Click(form, "cmdOk");
+				});
+				Assert.Equal(other.Id, TellaLin.Utils.ApplicationHelper.Identity.Value);
+				Assert.Equal(other.Id, TellaLin.Utils.ApplicationHelper.Principal.Value);
+			}
+		}
+
+		[Fact]
 		public void IdentityIsRefusedWithoutAdminRights()
 		{
 			using (WatcherNotification watcher = Start(false))
