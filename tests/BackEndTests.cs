@@ -222,6 +222,7 @@ namespace TellaLin.Tests
 			Factory.DatabaseProvider.IsDatabaseAvailable(db.Connection);
 			Factory.DatabaseProvider.IsDatabaseValid(db.Connection);
 			Assert.Equal(1.93, db.Connection.PhysicalDatabaseVersion);
+			Assert.Equal("1.93", ((TellaLin.Dao.Core.AppVersionStub)Factory.DatabaseProvider.GetAppVersion(db.Connection, "Tp")).Version);
 		}
 
 		[Fact]

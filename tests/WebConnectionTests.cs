@@ -42,6 +42,8 @@ namespace TellaLin.Tests
 				Assert.Equal(db.User.LogonName, user.LogonName);
 				Assert.Equal(db.User.Rights, user.Rights);
 				Assert.Equal(db.User.Id, Factory.UserService.GetCurrentUser(web).Id);
+				Assert.Equal("Alpha", Factory.ProjectService.GetProjectName(web, db.Alpha.Id));
+				Assert.Equal(2, Factory.WorkModelService.GetWorkDayModels(web, db.User.Id, DateTime.Today, DateTime.Today.AddDays(1)).Count);
 
 				Factory.TimeEntryLoggingService.StartWorkTimeLogging(web, db.User.Id, db.Alpha.Id, "Design");
 				Assert.Equal("Alpha", Factory.TimeEntryLoggingService.LoadActiveTimeEntry(db.Connection, db.User.Id).ProjectName);
@@ -58,7 +60,7 @@ namespace TellaLin.Tests
 			TestDatabase db = new TestDatabase();
 			using (new SoapServer(18096, db.Connection.ConnectionString, "Test", "secret"))
 			{
-				Assert.Throws<MethodNotAvailableException>(() => Factory.ProjectService.DeleteProject(Web(18096), db.Alpha.Id));
+				Assert.Throws<MethodNotAvailableException>(() => Factory.ProjectService.GetDefaultProjectId(Web(18096)));
 				TellaLinConnection wrongPassword = Web(18096);
 				wrongPassword.Password = "guess";
 				Assert.Throws<TellaLinException>(() => Factory.UserService.LoadUser(wrongPassword, db.User.Id));

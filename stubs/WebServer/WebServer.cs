@@ -215,6 +215,8 @@ namespace TellaLin.WebServer
 
 		private static void Write(XmlWriter writer, string name, string ns, Type type, object value)
 		{
+			if (value is IDictionary)
+				value = ((IDictionary)value).Values;
 			if (type.IsArray && value is IEnumerable && !type.IsInstanceOfType(value))
 			{
 				ArrayList items = new ArrayList();

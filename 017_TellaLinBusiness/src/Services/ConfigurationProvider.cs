@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using TellaLin.Dao;
+using TellaLin.Dao.Core;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Interfaces.ConfigurationProvider;
@@ -112,17 +113,44 @@ namespace TellaLin.Business
 			return settings;
 		}
 
-		#region Members nothing in the project calls
-
+		/// <summary>The user's client settings; the defaults for a user who saved none.</summary>
 		public ITpClientSettings LoadTpClientSettings(ITellaLinConnection connection, Guid userId)
 		{
-			throw new MethodNotAvailableException("LoadTpClientSettings", "Connection", connection.ConnectionString);
+			DataTable table = Query(connection, "SELECT s.* FROM TP_CLIENT_SETTINGS s INNER JOIN TP_ANWENDER u ON u.CLIENT_SETTINGS = s.ID WHERE u.ID = @p01", userId);
+			if (table.Rows.Count == 0)
+				return this.DefaultTpClientSettings();
+			DataRow row = table.Rows[0];
+			TpClientSettingsStub settings = new TpClientSettingsStub();
+			settings.Id = Value<Guid>(row, "ID");
+			settings.IsNew = false;
+			settings.ShowHolidays = Value<bool>(row, "HOLIDAYS");
+			settings.ViewingSystem = Value<ViewingSystem>(row, "VIEWING_SYSTEM");
+			settings.ShowWeekends = Value<bool>(row, "WEEKENDS");
+			return settings;
 		}
 
+		/// <summary>Stores the settings as the user's client settings.</summary>
 		public ITpClientSettings SaveTpClientSettings(ITellaLinConnection connection, Guid userId, ITpClientSettings settings)
 		{
-			throw new MethodNotAvailableException("SaveTpClientSettings", "Connection", connection.ConnectionString);
+			Run(connection, "DELETE FROM TP_CLIENT_SETTINGS WHERE ID = @p01", settings.Id);
+			Run(connection, "INSERT INTO TP_CLIENT_SETTINGS (ID, HOLIDAYS, VIEWING_SYSTEM, WEEKENDS) VALUES (@p01, @p02, @p03, @p04)",
+				settings.Id, settings.ShowHolidays, settings.ViewingSystem, settings.ShowWeekends);
+			Run(connection, "UPDATE TP_ANWENDER SET CLIENT_SETTINGS = @p01 WHERE ID = @p02", settings.Id, userId);
+			settings.IsNew = false;
+			return settings;
 		}
+
+		/// <summary>Stores the settings as the database's one row of project settings.</summary>
+		public ITpProjectSettings SaveTpProjectSettings(ITellaLinConnection connection, ITpProjectSettings settings)
+		{
+			IEntity entity = (IEntity)settings;
+			Run(connection, "DELETE FROM TP_PROJECT_SETTINGS");
+			Run(connection, "INSERT INTO TP_PROJECT_SETTINGS (ID, INSTANT_PROJECT_CREATION) VALUES (@p01, @p02)", entity.Id, settings.InstantProjectCreation);
+			entity.IsNew = false;
+			return settings;
+		}
+
+		#region Members nothing says what they hold
 
 		public ITpProfileSettings LoadTpProfileSettings(ITellaLinConnection connection)
 		{
@@ -132,11 +160,6 @@ namespace TellaLin.Business
 		public ITpProfileSettings SaveTpProfileSettings(ITellaLinConnection connection, ITpProfileSettings settings)
 		{
 			throw new MethodNotAvailableException("SaveTpProfileSettings", "Connection", connection.ConnectionString);
-		}
-
-		public ITpProjectSettings SaveTpProjectSettings(ITellaLinConnection connection, ITpProjectSettings settings)
-		{
-			throw new MethodNotAvailableException("SaveTpProjectSettings", "Connection", connection.ConnectionString);
 		}
 
 		#endregion

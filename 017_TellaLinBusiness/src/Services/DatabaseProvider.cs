@@ -114,10 +114,20 @@ namespace TellaLin.Business
 			throw new MethodNotAvailableException("CheckDatabaseIntegrity", "Connection", connection.ConnectionString);
 		}
 
-		/// <summary>Not available locally.</summary>
+		/// <summary>The version of the application key installed last; null when none is stored.</summary>
 		public IAppVersion GetAppVersion(ITellaLinConnection connection, string applicationKey)
 		{
-			throw new MethodNotAvailableException("GetAppVersion", "Connection", connection.ConnectionString);
+			DataTable table = Query(connection, "SELECT ID, APPKEY, VERSION, INSTALLDATE, ISINCONSISTENT FROM TP_APPVERSION WHERE APPKEY = @p01 ORDER BY INSTALLDATE DESC", applicationKey);
+			if (table.Rows.Count == 0)
+				return null;
+			AppVersionStub version = new AppVersionStub();
+			version.Id = Value<Guid>(table.Rows[0], "ID");
+			version.IsNew = false;
+			version.AppKey = Value<string>(table.Rows[0], "APPKEY");
+			version.Version = Value<string>(table.Rows[0], "VERSION");
+			version.InstallDate = Value<DateTime>(table.Rows[0], "INSTALLDATE");
+			version.IsInconsistent = Value<bool>(table.Rows[0], "ISINCONSISTENT");
+			return version;
 		}
 	}
 }

@@ -57,28 +57,46 @@ namespace TellaLin.Business
 			throw new ApplicationLicenseException();
 		}
 
-		#region Members nothing in the project calls
-
+		/// <summary>Deletes the stored licence.</summary>
 		public void RemoveApplicationLicense(ITellaLinConnection connection, Guid applicationLicenseId)
 		{
-			throw new MethodNotAvailableException("RemoveApplicationLicense", "Connection", connection.ConnectionString);
+			Run(connection, "DELETE FROM TP_LICENSES WHERE ID = @p01", applicationLicenseId);
 		}
 
+		/// <summary>Takes the users' registration under the stored licence.</summary>
 		public void UnregisterUsers(ITellaLinConnection connection, List<Guid> userIds)
 		{
-			throw new MethodNotAvailableException("UnregisterUsers", "Connection", connection.ConnectionString);
+			foreach (Guid userId in userIds)
+				Run(connection, "DELETE FROM TP_USER_LICENSES WHERE [USER] = @p01", userId);
 		}
 
+		/// <summary>One licence (its id) for each stored licence.</summary>
 		public List<IApplicationLicense> GetApplicationLicenses(ITellaLinConnection connection)
 		{
-			throw new MethodNotAvailableException("GetApplicationLicenses", "Connection", connection.ConnectionString);
+			List<IApplicationLicense> licences = new List<IApplicationLicense>();
+			foreach (DataRow row in Query(connection, "SELECT ID FROM TP_LICENSES").Rows)
+			{
+				ApplicationLicenseStub licence = new ApplicationLicenseStub();
+				licence.Id = Value<Guid>(row, "ID");
+				licence.IsNew = false;
+				licences.Add(licence);
+			}
+			return licences;
 		}
 
+		/// <summary>One user licence (the user's id) for each registered user with the searched logon name (case ignored); every one when it is null.</summary>
 		public List<IUserLicense> SearchUserLicenses(ITellaLinConnection connection, IUserSearch search)
 		{
-			throw new MethodNotAvailableException("SearchUserLicenses", "Connection", connection.ConnectionString);
+			string logonName = search != null ? search.LogonName : null;
+			List<IUserLicense> licences = new List<IUserLicense>();
+			foreach (DataRow row in Query(connection, "SELECT l.[USER] FROM TP_USER_LICENSES l INNER JOIN TP_ANWENDER u ON u.ID = l.[USER] WHERE @p01 IS NULL OR lower(u.LOGON) = lower(@p01) ORDER BY u.LOGON", logonName).Rows)
+			{
+				UserLicenseStub licence = new UserLicenseStub();
+				licence.Id = Value<Guid>(row, "USER");
+				licence.IsNew = false;
+				licences.Add(licence);
+			}
+			return licences;
 		}
-
-		#endregion
 	}
 }

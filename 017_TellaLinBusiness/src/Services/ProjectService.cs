@@ -136,27 +136,41 @@ namespace TellaLin.Business
 			return project;
 		}
 
-		#region Members nothing in the project calls
-
+		/// <summary>Every project, deleted and ended ones too; by name.</summary>
 		public List<IProject> SearchProjects(ITellaLinConnection connection, IProjectSearch projectSearch)
 		{
-			throw new MethodNotAvailableException("SearchProjects", "Connection", connection.ConnectionString);
+			List<IProject> projects = new List<IProject>();
+			foreach (DataRow row in Query(connection, "SELECT " + Columns + " FROM TP_PROJECTS ORDER BY PROJECT").Rows)
+				projects.Add(this.ToProject(connection, row));
+			return projects;
 		}
 
+		/// <summary>Marks the project deleted; its entries keep it.</summary>
 		public void DeleteProject(ITellaLinConnection connection, Guid projectId)
 		{
-			throw new MethodNotAvailableException("DeleteProject", "Connection", connection.ConnectionString);
+			Run(connection, "UPDATE TP_PROJECTS SET DELETED = @p01, LASTUPDATE = @p02, LASTUPDATE_BY = @p03 WHERE ID = @p04", true, DateTime.Now, connection.CurrentUserId, projectId);
 		}
 
+		/// <summary>The project's name; null when none has the id.</summary>
 		public string GetProjectName(ITellaLinConnection connection, Guid projectId)
 		{
-			throw new MethodNotAvailableException("GetProjectName", "Connection", connection.ConnectionString);
+			DataTable table = Query(connection, "SELECT PROJECT FROM TP_PROJECTS WHERE ID = @p01", projectId);
+			return table.Rows.Count > 0 ? Value<string>(table.Rows[0], "PROJECT") : null;
 		}
 
+		/// <summary>Stores a new project with the fields and tasks of the project under the new name; returns its id.</summary>
 		public Guid CopyProject(ITellaLinConnection connection, Guid projectId, string copiedProjectName)
 		{
-			throw new MethodNotAvailableException("CopyProject", "Connection", connection.ConnectionString);
+			IProject copy = this.LoadProject(connection, projectId);
+			copy.Id = Guid.NewGuid();
+			copy.IsNew = true;
+			copy.ProjectName = copiedProjectName;
+			foreach (ITask task in copy.TaskList)
+				((TaskStub)task).Id = Guid.NewGuid();
+			return this.SaveProject(connection, copy).Id;
 		}
+
+		#region Members nothing says what they hold
 
 		public Guid GetDefaultProjectId(ITellaLinConnection connection)
 		{

@@ -133,38 +133,60 @@ namespace TellaLin.Business
 			return user;
 		}
 
-		#region Members nothing in the project calls
-
-		public void InvalidateUser(ITellaLinConnection connection, Guid userId)
-		{
-			throw new MethodNotAvailableException("InvalidateUser", "Connection", connection.ConnectionString);
-		}
-
-		public IUser CopyUser(ITellaLinConnection connection, Guid id)
-		{
-			throw new MethodNotAvailableException("CopyUser", "Connection", connection.ConnectionString);
-		}
-
+		/// <summary>True when a user with the logon name (case ignored) is stored.</summary>
 		public bool UserExists(ITellaLinConnection connection, string logonName)
 		{
-			throw new MethodNotAvailableException("UserExists", "Connection", connection.ConnectionString);
+			return this.EvaluateUserId(connection, logonName) != Guid.Empty;
 		}
 
-		public void DeleteUser(ITellaLinConnection connection, Guid deleteUser, DeleteMode deleteMode)
-		{
-			throw new MethodNotAvailableException("DeleteUser", "Connection", connection.ConnectionString);
-		}
-
+		/// <summary>The users the search finds (see SearchUsers) that have at least the right to view.</summary>
 		public List<IUser> SearchAuthorizedUsers(ITellaLinConnection connection, IUserSearch searchCriteria)
 		{
-			throw new MethodNotAvailableException("SearchAuthorizedUsers", "Connection", connection.ConnectionString);
+			List<IUser> users = this.SearchUsers(connection, searchCriteria);
+			users.RemoveAll(delegate(IUser user) { return (int)user.Rights < (int)UserRights.View; });
+			return users;
 		}
 
+		/// <summary>One logon (the user's id) for each user with at least the right to view.</summary>
 		public List<IUserLogonView> GetAllAuthorizedUserLogons(ITellaLinConnection connection)
 		{
-			throw new MethodNotAvailableException("GetAllAuthorizedUserLogons", "Connection", connection.ConnectionString);
+			List<IUserLogonView> logons = new List<IUserLogonView>();
+			foreach (IUser user in this.SearchAuthorizedUsers(connection, null))
+			{
+				UserLogonViewStub logon = new UserLogonViewStub();
+				logon.Id = user.Id;
+				logon.IsNew = false;
+				logons.Add(logon);
+			}
+			return logons;
 		}
 
-		#endregion
+		/// <summary>Takes every right from the user; his entries stay.</summary>
+		public void InvalidateUser(ITellaLinConnection connection, Guid userId)
+		{
+			Run(connection, "UPDATE TP_ANWENDER SET RIGHTS = @p01 WHERE ID = @p02", UserRights.None, userId);
+		}
+
+		/// <summary>The stored user as a new user with a new id; not stored yet.</summary>
+		public IUser CopyUser(ITellaLinConnection connection, Guid id)
+		{
+			IUser copy = this.LoadUser(connection, id);
+			copy.Id = Guid.NewGuid();
+			copy.IsNew = true;
+			return copy;
+		}
+
+		/// <summary>Deletes the user and his links to work models; with UserAndEntries also his time entries, active entry and summaries.</summary>
+		public void DeleteUser(ITellaLinConnection connection, Guid deleteUser, DeleteMode deleteMode)
+		{
+			if (deleteMode == DeleteMode.UserAndEntries)
+			{
+				Run(connection, "DELETE FROM TP_ENTRIES WHERE [USER] = @p01", deleteUser);
+				Run(connection, "DELETE FROM TP_ACTIVE_ENTRIES WHERE [USER] = @p01", deleteUser);
+				Run(connection, "DELETE FROM TP_SUMMARY WHERE [USER] = @p01", deleteUser);
+			}
+			Run(connection, "DELETE FROM TP_ANWENDER_WORKMODELLIST WHERE PARENTOBJECT = @p01", deleteUser);
+			Run(connection, "DELETE FROM TP_ANWENDER WHERE ID = @p01", deleteUser);
+		}
 	}
 }

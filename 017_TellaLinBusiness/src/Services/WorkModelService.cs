@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using PrilaVia.Utils;
 using TellaLin.Dao;
 using TellaLin.Dao.Users;
 using TellaLin.Interfaces;
@@ -68,12 +69,109 @@ namespace TellaLin.Business
 		/// <summary>The user's workday for the date, from the newest of his work models valid on that date; null when none is.</summary>
 		public IWorkday GetWorkDayModel(ITellaLinConnection connection, Guid userId, DateTime date)
 		{
+			DataRow model = ModelValidOn(connection, userId, date);
+			return model != null ? LoadWorkday(connection, Value<Guid>(model, Days[(int)date.DayOfWeek])) : null;
+		}
+
+		/// <summary>The newest of the user's work models valid on the date, with its days; null when none is.</summary>
+		public IWorkModel GetWorkModel(ITellaLinConnection connection, Guid userId, DateTime date)
+		{
+			DataRow model = ModelValidOn(connection, userId, date);
+			return model != null ? ToWorkModel(connection, model) : null;
+		}
+
+		/// <summary>
+		/// Each date of the range that has a workday, with the workday GetWorkDayModel gives for it,
+		/// its times moved to that date (the web service's callers key the days by their begin of work).
+		/// </summary>
+		public Dictionary<DateTime, IWorkday> GetWorkDayModels(ITellaLinConnection connection, Guid userId, DateTime startDate, DateTime endDate)
+		{
+			Dictionary<DateTime, IWorkday> days = new Dictionary<DateTime, IWorkday>();
+			for (DateTime date = startDate.Date; date <= endDate.Date; date = date.AddDays(1))
+			{
+				IWorkday day = this.GetWorkDayModel(connection, userId, date);
+				if (day == null)
+					continue;
+				TimeSpan shift = date - day.BeginOfWork.Date;
+				day.BeginOfWork = day.BeginOfWork.Add(shift);
+				day.EndOfWork = day.EndOfWork.Add(shift);
+				day.BeginOfBreak = day.BeginOfBreak.Add(shift);
+				day.EndOfBreak = day.EndOfBreak.Add(shift);
+				days[date] = day;
+			}
+			return days;
+		}
+
+		/// <summary>The stored work model with its seven days; null when none has the id.</summary>
+		public IWorkModel LoadWorkModel(ITellaLinConnection connection, Guid workModelId)
+		{
+			DataTable table = Query(connection, "SELECT * FROM TP_WORKMODEL WHERE ID = @p01", workModelId);
+			return table.Rows.Count > 0 ? ToWorkModel(connection, table.Rows[0]) : null;
+		}
+
+		/// <summary>Deletes the work model, its days and its links to users.</summary>
+		public void DeleteWorkModel(ITellaLinConnection connection, Guid workModelId)
+		{
+			foreach (DataRow model in Query(connection, "SELECT * FROM TP_WORKMODEL WHERE ID = @p01", workModelId).Rows)
+			{
+				foreach (string day in Days)
+					Run(connection, "DELETE FROM TP_WORKDAYMODEL WHERE ID = @p01", Value<Guid>(model, day));
+			}
+			Run(connection, "DELETE FROM TP_WORKMODEL WHERE ID = @p01", workModelId);
+			Run(connection, "DELETE FROM TP_ANWENDER_WORKMODELLIST WHERE PROPERTY = @p01", workModelId);
+			Run(connection, "UPDATE TP_ANWENDER SET DEFAULT_WORKMODEL = NULL WHERE DEFAULT_WORKMODEL = @p01", workModelId);
+		}
+
+		/// <summary>A copy of the work model with new ids for it and its days; not stored.</summary>
+		public IWorkModel CopyWorkModel(IWorkModel model)
+		{
+			WorkModelStub copy = new WorkModelStub();
+			copy.ValidSince = model is WorkModelStub ? ((WorkModelStub)model).ValidSince : DateTime.MinValue;
+			copy.Monday = CopyDay(model.Monday);
+			copy.Tuesday = CopyDay(model.Tuesday);
+			copy.Wednesday = CopyDay(model.Wednesday);
+			copy.Thursday = CopyDay(model.Thursday);
+			copy.Friday = CopyDay(model.Friday);
+			copy.Saturday = CopyDay(model.Saturday);
+			copy.Sunday = CopyDay(model.Sunday);
+			return copy;
+		}
+
+		private static WorkdayStub CopyDay(IWorkday day)
+		{
+			WorkdayStub copy = ObjectHelper.ForceClone<WorkdayStub, IWorkday>(day);
+			copy.Id = Guid.NewGuid();
+			copy.IsNew = true;
+			return copy;
+		}
+
+		private static DataRow ModelValidOn(ITellaLinConnection connection, Guid userId, DateTime date)
+		{
 			DataTable models = Query(connection,
 				"SELECT * FROM TP_WORKMODEL WHERE (ID IN (SELECT PROPERTY FROM TP_ANWENDER_WORKMODELLIST WHERE PARENTOBJECT = @p01) OR ID IN (SELECT DEFAULT_WORKMODEL FROM TP_ANWENDER WHERE ID = @p01)) AND (VALIDSINCE IS NULL OR VALIDSINCE <= @p02) ORDER BY VALIDSINCE DESC",
 				userId, date);
-			if (models.Rows.Count == 0)
-				return null;
-			DataTable day = Query(connection, "SELECT * FROM TP_WORKDAYMODEL WHERE ID = @p01", Value<Guid>(models.Rows[0], Days[(int)date.DayOfWeek]));
+			return models.Rows.Count > 0 ? models.Rows[0] : null;
+		}
+
+		private static WorkModelStub ToWorkModel(ITellaLinConnection connection, DataRow row)
+		{
+			WorkModelStub model = new WorkModelStub();
+			model.Id = Value<Guid>(row, "ID");
+			model.IsNew = false;
+			model.ValidSince = Value<DateTime>(row, "VALIDSINCE");
+			model.Monday = LoadWorkday(connection, Value<Guid>(row, "MONDAY"));
+			model.Tuesday = LoadWorkday(connection, Value<Guid>(row, "TUESDAY"));
+			model.Wednesday = LoadWorkday(connection, Value<Guid>(row, "WEDNESDAY"));
+			model.Thursday = LoadWorkday(connection, Value<Guid>(row, "THURSDAY"));
+			model.Friday = LoadWorkday(connection, Value<Guid>(row, "FRIDAY"));
+			model.Saturday = LoadWorkday(connection, Value<Guid>(row, "SATURDAY"));
+			model.Sunday = LoadWorkday(connection, Value<Guid>(row, "SUNDAY"));
+			return model;
+		}
+
+		private static WorkdayStub LoadWorkday(ITellaLinConnection connection, Guid id)
+		{
+			DataTable day = Query(connection, "SELECT * FROM TP_WORKDAYMODEL WHERE ID = @p01", id);
 			if (day.Rows.Count == 0)
 				return null;
 			DataRow row = day.Rows[0];
@@ -90,34 +188,5 @@ namespace TellaLin.Business
 			workday.EndOfBreak = Value<DateTime>(row, "ENDOFBREAK");
 			return workday;
 		}
-
-		#region Members nothing in the project calls
-
-		public IWorkModel GetWorkModel(ITellaLinConnection connection, Guid userId, DateTime date)
-		{
-			throw new MethodNotAvailableException("GetWorkModel", "Connection", connection.ConnectionString);
-		}
-
-		public Dictionary<DateTime, IWorkday> GetWorkDayModels(ITellaLinConnection connection, Guid userId, DateTime startDate, DateTime endDate)
-		{
-			throw new MethodNotAvailableException("GetWorkDayModels", "Connection", connection.ConnectionString);
-		}
-
-		public IWorkModel LoadWorkModel(ITellaLinConnection connection, Guid workModelId)
-		{
-			throw new MethodNotAvailableException("LoadWorkModel", "Connection", connection.ConnectionString);
-		}
-
-		public void DeleteWorkModel(ITellaLinConnection connection, Guid workModelId)
-		{
-			throw new MethodNotAvailableException("DeleteWorkModel", "Connection", connection.ConnectionString);
-		}
-
-		public IWorkModel CopyWorkModel(IWorkModel model)
-		{
-			throw new MethodNotAvailableException("CopyWorkModel", "Model", model);
-		}
-
-		#endregion
 	}
 }
