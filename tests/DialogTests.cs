@@ -87,9 +87,15 @@ namespace TellaLin.Tests
 			TestDatabase db = new TestDatabase();
 			using (WatcherOptionDialog dialog = new WatcherOptionDialog(db.Connection, db.User.Id, false))
 			{
+				foreach (Control label in dialog.Controls)
+				{
+					if (label is Label)
+						Assert.True(label.Height >= TextRenderer.MeasureText(label.Text, label.Font, new System.Drawing.Size(label.Width, 0), TextFormatFlags.WordBreak).Height, label.Text);
+				}
+				Assert.Equal("A balloon at the icon", Ui.Field<ComboBox>(dialog, "cboToolTip").Items[2]);
 				Ui.Answering(() => dialog.ShowDialog(), form =>
 				{
-					Ui.Field<ComboBox>(form, "cboToolTip").SelectedItem = TpToolTip.BalloonTip;
+					Ui.Field<ComboBox>(form, "cboToolTip").SelectedIndex = 2;
 					Ui.Field<NumericUpDown>(form, "numQuickDays").Value = 5;
 					Ui.Field<CheckBox>(form, "chkAfterLogon").Checked = false;
 					Ui.Click(form, "cmdOk");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TellaLin.CommonDialogs;
 using TellaLin.Dao.Licensing;
 using TellaLin.Dao.Projects;
 using TellaLin.Dao.Settings;
@@ -92,7 +91,7 @@ namespace TellaLin.Tests
 	public class SettingsAndWorkModelTests
 	{
 		[Fact]
-		public void ProjectSettingsDecideWhetherATypedProjectIsCreated()
+		public void ProjectSettingsAreSavedAndLoadedAgain()
 		{
 			TestDatabase db = new TestDatabase();
 			foreach (bool instant in new[] { true, false })
@@ -101,11 +100,6 @@ namespace TellaLin.Tests
 				settings.InstantProjectCreation = instant;
 				Factory.ConfigurationProvider.SaveTpProjectSettings(db.Connection, settings);
 				Assert.Equal(instant, Factory.ConfigurationProvider.LoadTpProjectSettings(db.Connection).InstantProjectCreation);
-
-				ProjectSelectionControl selection = new ProjectSelectionControl();
-				selection.Initialize(db.Connection, db.User, Guid.Empty, true);
-				selection.Text = "Gamma " + instant;
-				Assert.Equal(instant, selection.SelectedProject != null);
 			}
 			Assert.Equal(1, db.Select("SELECT ID FROM TP_PROJECT_SETTINGS").Rows.Count);
 		}

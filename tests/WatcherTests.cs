@@ -157,7 +157,7 @@ namespace TellaLin.Tests
 		}
 
 		[Fact]
-		public void ModifyEntryKeepsTheEditedLogonTime()
+		public void ModifyEntryKeepsTheEditedLogonTimeAndTheTask()
 		{
 			using (WatcherNotification watcher = Start(false))
 			{
@@ -169,6 +169,7 @@ namespace TellaLin.Tests
 					Ui.Click(form, "cmdOk");
 				});
 				Assert.Equal(earlier, Active.LogonTime);
+				Assert.Equal("Design", Active.Description);
 			}
 		}
 
@@ -246,6 +247,65 @@ namespace TellaLin.Tests
 				Assert.Equal(other.Id, TellaLin.Utils.ApplicationHelper.Identity.Value);
 				Assert.Equal(other.Id, TellaLin.Utils.ApplicationHelper.Principal.Value);
 			}
+		}
+
+		void ExpireLicence()
+		{
+			db.User.Rights = TellaLin.Dao.Users.UserRights.Administrator;
+			Factory.UserService.SaveUser(db.Connection, db.User);
+			db.Select("INSERT INTO TP_LICENSES (ID, VALID_UNTIL) VALUES (@p1, @p2)", Guid.NewGuid(), DateTime.Today.AddDays(-1));
+		}
+
+		[Fact]
+		public void ExpiredLicenceDowngradesADatabaseChosenInTheWizard()
+		{
+			Start(false).Dispose();
+			ExpireLicence();
+			using (WatcherNotification watcher = new WatcherNotification())
+			{
+				watcher.Connection = Factory.DatabaseProvider.CreateConnection();
+				watcher.InitialLoad();
+				Assert.Equal(2, Ui.Answering(watcher.FirstStart, wizard =>
+				{
+					Ui.Field<TextBox>(Ui.Field<PrilaVia.Windows.AssistentControl>(wizard, "currentShownControl"), "txtFile").Text = db.Connection.ConnectionString;
+					Ui.Click(wizard, "cmdNext");
+				}, expired => expired.Close()));
+				Assert.Equal(db.Connection.ConnectionString, watcher.Connection.ConnectionString);
+				Assert.True(Thread.CurrentPrincipal.IsInRole("View"));
+				Assert.False(Thread.CurrentPrincipal.IsInRole("TimeAdmin"));
+			}
+		}
+
+		[Fact]
+		public void IdentityIsRefusedUnderAnExpiredLicence()
+		{
+			ExpireLicence();
+			Factory.UserService.SaveUser(db.Connection, Factory.UserService.CreateUser(db.Connection, "somebody"));
+			Thread.CurrentPrincipal = new TellaLinPrincipal(db.User, new TellaLinIdentity(db.User));
+			using (WatcherNotification watcher = new WatcherNotification())
+			{
+				watcher.Connection = db.Connection;
+				Assert.Throws<NoSufficientRightsException>(() =>
+					Ui.Answering(() => watcher.ParseParameters(new[] { "/identity", "somebody" }), expired => expired.Close(), refused => refused.Close()));
+				Assert.Equal(db.User.Id, TellaLin.Utils.ApplicationHelper.Identity.Value);
+			}
+		}
+
+		[Fact]
+		public void StartEndsWhenNoDatabaseIsChosen()
+		{
+			typeof(TellaLin.Xtras.TellaLinHelper).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+			Thread start = new Thread(() =>
+			{
+				Thread.CurrentPrincipal = new TellaLinPrincipal(db.User, new TellaLinIdentity(db.User));
+				Ui.Answering(() => Program.Main(new string[0]));
+			});
+			start.SetApartmentState(ApartmentState.STA);
+			start.Start();
+			bool ended = start.Join(TimeSpan.FromSeconds(60));
+			if (!ended)
+				start.Abort();
+			Assert.True(ended);
 		}
 
 		[Fact]

@@ -22,6 +22,8 @@ namespace TellaLin.Watcher
 					watcher.ParseParameters(args);
 					watcher.InitialLoad();
 					watcher.FirstStart();
+					if (watcher.Connection == null || watcher.Connection.IsEmpty)
+						return; // no database was chosen: nothing to log on
 					watcher.Visible = true;
 					Application.Run();
 				}

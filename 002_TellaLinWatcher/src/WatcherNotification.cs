@@ -423,6 +423,8 @@ namespace TellaLin.Watcher
 
 			if (ApplicationHelper.Identity == null)
 				ApplicationHelper.InitTellaLinPrincipal(this.Connection);
+			if (initializeApplicationHelper)
+				TellaLinHelper.CheckLicense(this, Connection, ApplicationHelper.Identity.Value, Factory.TpClientLicensingService, UserRights.View);
 
 			QueryPasswordDialog queryPassword = new QueryPasswordDialog(this.Connection, ApplicationHelper.Principal.Value);
 			try
@@ -549,6 +551,7 @@ namespace TellaLin.Watcher
 					throw new DatabaseNotAvailableException();
 
 				ApplicationHelper.InitTellaLinPrincipal(Connection);
+				TellaLinHelper.CheckLicense(this, Connection, ApplicationHelper.Identity.Value, Factory.TpClientLicensingService, UserRights.View);
 				if (!Thread.CurrentPrincipal.IsInRole("Admin"))
 					throw new NoSufficientRightsException(NoSufficientRightsException.WhatDoDo.Read, UserRights.Admin);
 

@@ -43,18 +43,20 @@ namespace TellaLin.CommonDialogs
 		/// <summary>Adds a row: the text of the key as label, then the control.</summary>
 		protected T AddRow<T>(string key, T control) where T : Control
 		{
+			int height = Math.Max(control.Height, 20);
 			if (key != null)
 			{
 				Label label = new Label();
 				label.Text = this.Reader.GetRegisteredString(this, key);
-				label.SetBounds(12, this.nextTop + 3, 140, 20);
+				label.SetBounds(12, this.nextTop + 3, 140, Math.Max(20, TextRenderer.MeasureText(label.Text, label.Font, new Size(140, 0), TextFormatFlags.WordBreak).Height));
 				this.Controls.Add(label);
 				control.SetBounds(158, this.nextTop, 210, control.Height);
+				height = Math.Max(height, label.Height);
 			}
 			else
 				control.SetBounds(12, this.nextTop, 356, control.Height);
 			this.Controls.Add(control);
-			this.nextTop += Math.Max(control.Height, 20) + 8;
+			this.nextTop += height + 8;
 			this.ClientSize = new Size(380, this.nextTop + 44);
 			this.PlaceButtons();
 			return control;

@@ -83,7 +83,8 @@ namespace TellaLin.CommonDialogs
 			this.cboTask.DataSource = this.projectSelection.TaskBinding;
 			this.cboTask.DisplayMember = "Description";
 			this.AddRow("Task", this.cboTask);
-			this.cboTask.Text = entry.Description;
+			// Set once the form loads: until then the binding selects the project's first task.
+			this.Load += delegate { this.cboTask.Text = entry.Description; };
 			this.numBreak.Maximum = 24 * 60;
 			this.numBreak.Value = (decimal)Math.Round(entry.BreakTime100 * 60);
 			this.AddRow("BreakMinutes", this.numBreak);
@@ -128,6 +129,7 @@ namespace TellaLin.CommonDialogs
 		private readonly CheckBox chkScreenSaver = new CheckBox();
 		private readonly CheckBox chkBreakDialog = new CheckBox();
 		private readonly NumericUpDown numOpacity = new NumericUpDown();
+		private static readonly TpToolTip[] toolTips = { TpToolTip.NonBooked, TpToolTip.MomentaryInformation, TpToolTip.BalloonTip, TpToolTip.InformationWindow };
 
 		/// <summary>Shows the settings of the user.</summary>
 		public WatcherOptionDialog(ITellaLinConnection connection, Guid userId, bool flag)
@@ -140,9 +142,9 @@ namespace TellaLin.CommonDialogs
 			this.numQuickDays.Maximum = 365;
 			this.AddRow("NumberOfQuickSelectedDays", this.numQuickDays).Value = this.settings.NumberOfQuickSelectedDays;
 			this.cboToolTip.DropDownStyle = ComboBoxStyle.DropDownList;
-			foreach (TpToolTip toolTip in new TpToolTip[] { TpToolTip.NonBooked, TpToolTip.MomentaryInformation, TpToolTip.BalloonTip, TpToolTip.InformationWindow })
-				this.cboToolTip.Items.Add(toolTip);
-			this.AddRow("ToolTip", this.cboToolTip).SelectedItem = this.settings.ToolTip;
+			foreach (TpToolTip toolTip in toolTips)
+				this.cboToolTip.Items.Add(this.Reader.GetRegisteredString(this, toolTip.ToString()));
+			this.AddRow("ToolTip", this.cboToolTip).SelectedIndex = Array.IndexOf(toolTips, this.settings.ToolTip);
 			this.AddRow("RemaindUser", this.chkRemind).Checked = this.settings.RemaindUserAfterTimeSpanActivated;
 			this.numRemindMinutes.Maximum = 24 * 60;
 			this.AddRow("RemaindUserAfterMinutes", this.numRemindMinutes).Value = this.settings.RemaindUserAfterMinutes;
@@ -158,8 +160,8 @@ namespace TellaLin.CommonDialogs
 			this.settings.ShowDialogAfterLogon = this.chkAfterLogon.Checked;
 			this.settings.EnableProjectQuickSelection = this.chkQuickSelection.Checked;
 			this.settings.NumberOfQuickSelectedDays = (int)this.numQuickDays.Value;
-			if (this.cboToolTip.SelectedItem != null)
-				this.settings.ToolTip = (TpToolTip)this.cboToolTip.SelectedItem;
+			if (this.cboToolTip.SelectedIndex >= 0)
+				this.settings.ToolTip = toolTips[this.cboToolTip.SelectedIndex];
 			this.settings.RemaindUserAfterTimeSpanActivated = this.chkRemind.Checked;
 			this.settings.RemaindUserAfterMinutes = (int)this.numRemindMinutes.Value;
 			this.settings.RecordScreenSaverAsBreakTime = this.chkScreenSaver.Checked;
