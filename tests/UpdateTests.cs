@@ -14,9 +14,9 @@ namespace TellaLin.Tests
 	/// <summary>A 1.82 database opened through the open-database wizard, which updates it.</summary>
 	public class UpdateTests
 	{
-		static readonly Guid user = Guid.NewGuid(), ghost = Guid.NewGuid(), alpha = Guid.NewGuid(), design = Guid.NewGuid(), district = Guid.NewGuid();
+		static readonly Guid user = Guid.NewGuid(), ghost = Guid.NewGuid(), builder = Guid.NewGuid(), alpha = Guid.NewGuid(), design = Guid.NewGuid(), district = Guid.NewGuid();
 
-		static string Make182()
+		static string Make182(bool withCurrentUser = true)
 		{
 			string file = Path.Combine(Path.GetTempPath(), "tellalin182-" + Guid.NewGuid() + ".db");
 			using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
@@ -46,8 +46,12 @@ namespace TellaLin.Tests
 					run("CREATE TABLE " + table, new object[0]);
 
 				string logon = Environment.UserName.ToLower();
-				run("INSERT INTO TP_ANWENDER (Id, Anwender, Name, Rechte, Jahresurlaub, RestUrlaub, RestUeberstunden) VALUES (@p1, @p2, 'Anna', 2, 30, 3, 5)", new object[] { user, logon });
+				if (withCurrentUser)
+					run("INSERT INTO TP_ANWENDER (Id, Anwender, Name, Rechte, Jahresurlaub, RestUrlaub, RestUeberstunden) VALUES (@p1, @p2, 'Anna', 2, 30, 3, 5)", new object[] { user, logon });
 				run("INSERT INTO TP_ANWENDER (Id, Anwender, Name, Rechte) VALUES (@p1, 'ghost', 'Gone', -1)", new object[] { ghost });
+				run("INSERT INTO TP_ANWENDER (Id, Anwender, Name, Rechte, RestUrlaub, RestUeberstunden) VALUES (@p1, 'B.Builder', 'Bob', 2, 0, 0)", new object[] { builder });
+				run("INSERT INTO TP_ENTRIES (Id, Anwender, Projekt, Angemeldet, Abgemeldet, Bemerkung, Spezial, Pause, Duration, DurationAsDay, Worktime, IsPayed) VALUES (@p1, 'B.Builder', 'Alpha', @p2, @p3, 'Design', 0, 0, 2, 0, 2, 0)",
+					new object[] { Guid.NewGuid(), new DateTime(2026, 1, 6, 8, 0, 0), new DateTime(2026, 1, 6, 10, 0, 0) });
 				run("INSERT INTO TP_PROJECTS (Id, Project, Deleted, CurrencyStr, PricePerHour, MwSt, Color) VALUES (@p1, 'Alpha', 0, 'EUR', 40, 19, 0)", new object[] { alpha });
 				run("INSERT INTO TP_TASKS (Id, Description) VALUES (@p1, 'Design')", new object[] { design });
 				run("INSERT INTO TP_PROJECTS_TASKLIST (Property, ParentObject) VALUES (@p1, @p2)", new object[] { design, alpha });
@@ -60,6 +64,7 @@ namespace TellaLin.Tests
 				run(summary, new object[] { Guid.NewGuid(), logon, 12, 2025, 2.0, 2.0, 1.0, district });
 				run(summary, new object[] { Guid.NewGuid(), logon, 1, 2026, 1.0, 4.0, 0.5, district });
 				run(summary, new object[] { Guid.NewGuid(), "ghost", 1, 2026, 9.0, 0.0, 0.0, district });
+				run(summary, new object[] { Guid.NewGuid(), "B.Builder", 1, 2026, 0.5, 0.0, 0.0, district });
 			}
 			return file;
 		}
@@ -89,20 +94,49 @@ namespace TellaLin.Tests
 			TestDatabase fresh = new TestDatabase();
 			TestDatabase updated = new TestDatabase();
 			updated.Connection.ConnectionString = file;
-			Func<string, DataTable> select = sql => updated.Select(sql);
-			Assert.Equal(2, select("SELECT ID FROM TP_ENTRIES").Rows.Count);
-			DataTable summaries = select("SELECT CUR_YEAR, TOTAL_OVERTIME, REMAIN_LEAVE_AS_DAYS_YEAR, LEAVE_AS_DAYS_YEAR, SICK_AS_DAYS_YEAR FROM TP_SUMMARY ORDER BY CUR_YEAR");
+			Func<string, DataTable> select = sql => updated.Select(sql, user);
+			Assert.Equal(2, select("SELECT ID FROM TP_ENTRIES WHERE [USER] = @p1").Rows.Count);
+			DataTable summaries = select("SELECT CUR_YEAR, TOTAL_OVERTIME, REMAIN_LEAVE_AS_DAYS_YEAR, LEAVE_AS_DAYS_YEAR, SICK_AS_DAYS_YEAR FROM TP_SUMMARY WHERE [USER] = @p1 ORDER BY CUR_YEAR");
 			Assert.Equal(2, summaries.Rows.Count);
 			Assert.Equal(new object[] { 2025, 7.0, 1.0, 2.0, 1.0 }, summaries.Rows[0].ItemArray);
 			Assert.Equal(new object[] { 2026, 8.0, 27.0, 3.0, 0.5 }, summaries.Rows[1].ItemArray);
+
+			Assert.Equal(builder, Factory.UserService.EvaluateUserId(connection, "B.Builder"));
+			Assert.Equal(1, updated.Select("SELECT ID FROM TP_ENTRIES WHERE [USER] = @p1", builder).Rows.Count);
+			Assert.Equal(0.5, updated.Select("SELECT TOTAL_OVERTIME FROM TP_SUMMARY WHERE [USER] = @p1", builder).Rows[0][0]);
+			DataTable places = updated.Select("SELECT c.NAME, d.NAME, d.COUNTRY = c.ID FROM TP_SUMMARY s INNER JOIN PH_COUNTRY c ON c.ID = s.COUNTRY INNER JOIN PH_DISTRICT d ON d.ID = s.DISTRICT");
+			Assert.Equal(3, places.Rows.Count);
+			Assert.Equal(new object[] { "Germany", "Bavaria", 1L }, places.Rows[0].ItemArray);
 			Assert.Equal(select("SELECT name, sql FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'TP182%' ORDER BY name").Rows.Count,
 				fresh.Select("SELECT name FROM sqlite_master WHERE type = 'table'").Rows.Count);
+		}
+
+		[Fact]
+		public void FailedUpdateLeavesTheFileAsItWasAndTheNextLoggingIsCommitted()
+		{
+			string file = Make182(false);
+			byte[] before = File.ReadAllBytes(file);
+			TellaLinConnection connection = (TellaLinConnection)Factory.DatabaseProvider.CreateConnection();
+			WelcomeControl page = new WelcomeControl();
+			AssistentControl next = null;
+			Assert.Equal(1, Ui.Answering(() => next = Open(page, connection, file), message => message.Close()));
+			Assert.Same(page, next);
+			Assert.Equal(1.82, connection.PhysicalDatabaseVersion);
+			Assert.Equal(before, File.ReadAllBytes(file));
+
+			TestDatabase updated = new TestDatabase();
+			updated.Connection.ConnectionString = file;
+			updated.Select("INSERT INTO TP_ANWENDER (Id, Anwender, Rechte) VALUES (@p1, @p2, 2)", user, Environment.UserName);
+			Assert.Null(Open(page, connection, file));
+			Factory.TimeEntryLoggingService.StartWorkTimeLogging(connection, user, alpha, "Design");
+			Assert.Equal(1, updated.Select("SELECT ID FROM TP_ACTIVE_ENTRIES").Rows.Count);
 		}
 
 		[Fact]
 		public void MissingScriptStopsTheUpdateBeforeTheDatabaseIsTouched()
 		{
 			string file = Make182();
+			byte[] before = File.ReadAllBytes(file);
 			string script = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Factory).Assembly.CodeBase).LocalPath), "SqlScripts", "update191.SQLite.sql");
 			File.Move(script, script + ".away");
 			try
@@ -112,8 +146,8 @@ namespace TellaLin.Tests
 				AssistentControl next = null;
 				Assert.Equal(1, Ui.Answering(() => next = Open(page, connection, file), message => message.Close()));
 				Assert.Same(page, next);
-				Assert.Equal(1.90, connection.PhysicalDatabaseVersion);
-				Assert.Equal(1.90, Factory.DatabaseProvider.GetDatabaseVersion(connection));
+				Assert.Equal(1.82, connection.PhysicalDatabaseVersion);
+				Assert.Equal(before, File.ReadAllBytes(file));
 			}
 			finally
 			{

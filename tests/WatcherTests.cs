@@ -292,6 +292,22 @@ namespace TellaLin.Tests
 		}
 
 		[Fact]
+		public void CancelledWizardLeavesTheConnectionAsItWas()
+		{
+			TellaLin.Dao.ITellaLinConnection empty = Factory.DatabaseProvider.CreateConnection();
+			TellaLin.Dao.ITellaLinConnection kept = null;
+			Form wizard = null;
+			Ui.Answering(() => kept = TellaLin.Xtras.TellaLinHelper.EstablishNewConnection(null, empty), form =>
+			{
+				wizard = form;
+				Ui.Field<TextBox>(Ui.Field<PrilaVia.Windows.AssistentControl>(wizard, "currentShownControl"), "txtFile").Text = "/nowhere/missing.db";
+				Ui.Click(wizard, "cmdNext");
+			}, missing => { missing.Close(); wizard.Close(); });
+			Assert.True(kept.IsEmpty);
+			Assert.True(empty.IsEmpty);
+		}
+
+		[Fact]
 		public void StartEndsWhenNoDatabaseIsChosen()
 		{
 			typeof(TellaLin.Xtras.TellaLinHelper).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);

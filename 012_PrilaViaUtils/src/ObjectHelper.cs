@@ -10,13 +10,13 @@ namespace PrilaVia.Utils
 	public static class ObjectHelper
 	{
 		/// <summary>
-		/// The source as a TStub: the source itself when it is one, else a copy (see ForceClone).
+		/// A copy of the source as a TStub (see ForceClone), so that changing it leaves the source
+		/// as it was.
 		/// </summary>
 		public static TStub Clone<TStub, TInterface>(TInterface source)
 			where TStub : class, TInterface, new()
 		{
-			TStub stub = source as TStub;
-			return stub != null ? stub : ForceClone<TStub, TInterface>(source);
+			return ForceClone<TStub, TInterface>(source);
 		}
 
 		/// <summary>

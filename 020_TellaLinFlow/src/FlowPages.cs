@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using PrilaVia.Model.PublicHolidays;
 using PrilaVia.Windows;
+using TellaLin.Business.DatabaseHelper;
 using TellaLin.Dao;
 using TellaLin.Dao.Users;
 using TellaLin.Facade;
@@ -146,17 +147,31 @@ namespace TellaLin.Flow.OpenDatabase
 			}
 		}
 
-		/// <summary>Runs, in order, each update whose start version the database holds.</summary>
+		/// <summary>
+		/// Runs, in order, each update whose start version the database holds, all in one logical
+		/// transaction: when one fails, the database is left as it was.
+		/// </summary>
 		private void Update(ITellaLinConnection connection)
 		{
 			Factory.DatabaseProvider.GetDatabaseVersion(connection);
-			foreach (IUpdateService update in new IUpdateService[] { new UpdateTo190(), new UpdateTo191(), new UpdateTo193() })
+			Factory.DatabaseProvider.BeginLogicalTransaction(connection);
+			try
 			{
-				if (!update.CheckUpdateVersion(connection))
-					continue;
-				update.OnInformation += this.ShowInformation;
-				update.DoUpdate(connection);
+				foreach (IUpdateService update in new IUpdateService[] { new UpdateTo190(), new UpdateTo191(), new UpdateTo193() })
+				{
+					if (!update.CheckUpdateVersion(connection))
+						continue;
+					update.OnInformation += this.ShowInformation;
+					update.DoUpdate(connection);
+				}
 			}
+			catch (Exception)
+			{
+				TpSQLiteDatabase.RollbackLogicalTransaction(connection.ConnectionString);
+				Factory.DatabaseProvider.GetDatabaseVersion(connection);
+				throw;
+			}
+			Factory.DatabaseProvider.CommitLogicalTransaction(connection);
 		}
 
 		private void ShowInformation(object caller, Enum information, int step, params string[] args)

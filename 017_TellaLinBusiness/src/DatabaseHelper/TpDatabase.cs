@@ -110,6 +110,20 @@ namespace TellaLin.Business.DatabaseHelper
 			}
 		}
 
+		/// <summary>Rolls back the logical transaction of the file, with every one begun inside it.</summary>
+		public static void RollbackLogicalTransaction(string file)
+		{
+			SharedConnection shared = Shared(file);
+			lock (shared)
+			{
+				if (shared.Depth == 0)
+					return;
+				shared.Depth = 0;
+				shared.Transaction.Rollback();
+				shared.Transaction = null;
+			}
+		}
+
 		#region ITpDatabase Members
 
 		/// <summary>
