@@ -94,5 +94,76 @@ namespace TellaLin.Tests
 				Factory.OnConnectionFailed = null;
 			}
 		}
+
+		[Fact]
+		public void WebCallsGoOnAfterTheFailureDialogWasAnsweredRetry()
+		{
+			TestDatabase db = new TestDatabase();
+			SoapServer server = null;
+			Factory.OnConnectionFailed = (ConnectionFailed)Delegate.CreateDelegate(typeof(ConnectionFailed),
+				typeof(TellaLin.Xtras.TellaLinHelper).GetMethod("OnConnectionFailed", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+			try
+			{
+				int loaded = 0;
+				Thread calls = new Thread(() =>
+				{
+					try
+					{
+						for (; loaded < 20; loaded++)
+							Factory.UserService.LoadUser(Web(18098), db.User.Id);
+					}
+					catch (Exception)
+					{
+					}
+				});
+				int answered = Ui.Answering(() =>
+				{
+					calls.Start();
+					DateTime until = DateTime.Now.AddSeconds(60);
+					while (!calls.Join(50) && DateTime.Now < until)
+						System.Windows.Forms.Application.DoEvents();
+				}, failure =>
+				{
+					server = new SoapServer(18098, db.Connection.ConnectionString, "Test", "secret");
+					Ui.Click(failure, "Retry");
+				});
+				Assert.Equal(1, answered);
+				Assert.Equal(20, loaded);
+			}
+			finally
+			{
+				Factory.OnConnectionFailed = null;
+				if (server != null)
+					server.Dispose();
+			}
+		}
+
+		[Fact]
+		public void CallWaitingForItsConnectionHoldsUpNoOtherConnection()
+		{
+			TestDatabase db = new TestDatabase();
+			ManualResetEvent failing = new ManualResetEvent(false), release = new ManualResetEvent(false);
+			Factory.OnConnectionFailed = (connection, exception, wait) => { failing.Set(); release.WaitOne(); return false; };
+			try
+			{
+				using (new SoapServer(18099, db.Connection.ConnectionString, "Test", "secret"))
+				{
+					ThreadStart down = () => { try { Factory.UserService.LoadUser(Web(18100), db.User.Id); } catch (Exception) { } };
+					new Thread(down).Start();
+					Assert.True(failing.WaitOne(30000));
+					new Thread(down).Start();
+					Thread.Sleep(500);
+
+					Thread other = new Thread(() => { try { Factory.UserService.LoadUser(Web(18099), db.User.Id); } catch (Exception) { } });
+					other.Start();
+					Assert.True(other.Join(10000));
+				}
+			}
+			finally
+			{
+				release.Set();
+				Factory.OnConnectionFailed = null;
+			}
+		}
 	}
 }

@@ -164,7 +164,17 @@ namespace TellaLin.CommonDialogs
 		{
 			PrilaVia.Windows.ReadLocalization reader = PrilaVia.Windows.Localization.Singleton.GetReader("TpCommonDialogs");
 			string text = string.Format(reader.GetRegisteredString("ConnectionFailureDialog", "Question"), connection, exception.Message);
-			return MessageBox.Show(text, reader.GetRegisteredString("ConnectionFailureDialog", "Title"), MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == DialogResult.Retry;
+			// The message box installs Windows Forms' context on this thread-pool thread; it is
+			// put back, or work that the pool later runs here (the web calls' continuations) waits forever.
+			SynchronizationContext context = SynchronizationContext.Current;
+			try
+			{
+				return MessageBox.Show(text, reader.GetRegisteredString("ConnectionFailureDialog", "Title"), MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == DialogResult.Retry;
+			}
+			finally
+			{
+				SynchronizationContext.SetSynchronizationContext(context);
+			}
 		}
 	}
 }

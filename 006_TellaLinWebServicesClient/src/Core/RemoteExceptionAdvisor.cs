@@ -37,9 +37,7 @@ namespace TellaLin.WebServicesClient.Core
 
             while (true)
             {
-                AutoResetEvent waitHandle;
-                lock (connectionStates)
-                    waitHandle = WaitToConnect(connection.ConnectionString);
+                AutoResetEvent waitHandle = WaitToConnect(connection.ConnectionString);
                 turnsHeld.Add(connection.ConnectionString);
                 try
                 {
@@ -67,12 +65,16 @@ namespace TellaLin.WebServicesClient.Core
         private AutoResetEvent WaitToConnect(string connectionString)
         {
             AutoResetEvent waitHandle;
-            if (!connectionStates.TryGetValue(connectionString, out waitHandle))
+            lock (connectionStates)
             {
-                waitHandle = new AutoResetEvent(true);
-                connectionStates.Add(connectionString, waitHandle);
+                if (!connectionStates.TryGetValue(connectionString, out waitHandle))
+                {
+                    waitHandle = new AutoResetEvent(true);
+                    connectionStates.Add(connectionString, waitHandle);
+                }
             }
 
+            // Waits outside the lock, so calls on other connections are not held up.
             waitHandle.WaitOne();
             return waitHandle;
         }
