@@ -111,18 +111,24 @@ namespace TellaLin.Tests
 				fresh.Select("SELECT name FROM sqlite_master WHERE type = 'table'").Rows.Count);
 		}
 
-		[Fact]
-		public void FailedUpdateLeavesTheFileAsItWasAndTheNextLoggingIsCommitted()
+		/// <summary>Opens the 1.82 file, whose update fails: the page shows the error and stays; the file is as it was.</summary>
+		static void OpenFails(WelcomeControl page, TellaLinConnection connection, string file)
 		{
-			string file = Make182(false);
 			byte[] before = File.ReadAllBytes(file);
-			TellaLinConnection connection = (TellaLinConnection)Factory.DatabaseProvider.CreateConnection();
-			WelcomeControl page = new WelcomeControl();
 			AssistentControl next = null;
 			Assert.Equal(1, Ui.Answering(() => next = Open(page, connection, file), message => message.Close()));
 			Assert.Same(page, next);
 			Assert.Equal(1.82, connection.PhysicalDatabaseVersion);
 			Assert.Equal(before, File.ReadAllBytes(file));
+		}
+
+		[Fact]
+		public void FailedUpdateLeavesTheFileAsItWasAndTheNextLoggingIsCommitted()
+		{
+			string file = Make182(false);
+			TellaLinConnection connection = (TellaLinConnection)Factory.DatabaseProvider.CreateConnection();
+			WelcomeControl page = new WelcomeControl();
+			OpenFails(page, connection, file);
 
 			TestDatabase updated = new TestDatabase();
 			updated.Connection.ConnectionString = file;
@@ -136,18 +142,11 @@ namespace TellaLin.Tests
 		public void MissingScriptStopsTheUpdateBeforeTheDatabaseIsTouched()
 		{
 			string file = Make182();
-			byte[] before = File.ReadAllBytes(file);
 			string script = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Factory).Assembly.CodeBase).LocalPath), "SqlScripts", "update191.SQLite.sql");
 			File.Move(script, script + ".away");
 			try
 			{
-				TellaLinConnection connection = (TellaLinConnection)Factory.DatabaseProvider.CreateConnection();
-				WelcomeControl page = new WelcomeControl();
-				AssistentControl next = null;
-				Assert.Equal(1, Ui.Answering(() => next = Open(page, connection, file), message => message.Close()));
-				Assert.Same(page, next);
-				Assert.Equal(1.82, connection.PhysicalDatabaseVersion);
-				Assert.Equal(before, File.ReadAllBytes(file));
+				OpenFails(new WelcomeControl(), (TellaLinConnection)Factory.DatabaseProvider.CreateConnection(), file);
 			}
 			finally
 			{
