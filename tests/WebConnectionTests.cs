@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using TellaLin.Dao;
 using TellaLin.Dao.Licensing;
+using TellaLin.Dao.Projects;
 using TellaLin.Dao.Users;
 using TellaLin.Facade;
 using TellaLin.Interfaces.Core;
@@ -51,6 +52,45 @@ namespace TellaLin.Tests
 
 				int daysLeft;
 				Assert.Equal(LicensingState.Demo, Factory.TpClientLicensingService.GetLicensingState(web, db.User.Id, out daysLeft));
+			}
+		}
+
+		[Fact]
+		public void ProjectsCrossTheWebWithTheirTasks()
+		{
+			TestDatabase db = new TestDatabase();
+			using (new SoapServer(18101, db.Connection.ConnectionString, "Test", "secret"))
+			{
+				TellaLinConnection web = Web(18101);
+				IProject alpha = Factory.ProjectService.SearchActiveProjects(web, null).Find(p => p.ProjectName == "Alpha");
+				Assert.Equal(new[] { "Build", "Design" }, alpha.TaskList.ConvertAll(t => t.Description).ToArray());
+
+				TaskStub task = new TaskStub();
+				task.Description = "Review";
+				alpha.TaskList.Add(task);
+				Factory.ProjectService.SaveProject(web, alpha);
+				Assert.Equal(new[] { "Build", "Design", "Review" }, Factory.ProjectService.LoadProject(db.Connection, db.Alpha.Id).TaskList.ConvertAll(t => t.Description).ToArray());
+			}
+		}
+
+		[Fact]
+		public void LoadedUserSavedUnchangedKeepsHisWorkModels()
+		{
+			TestDatabase db = new TestDatabase();
+			IWorkModel later = Factory.WorkModelService.CopyWorkModel(db.User.DefaultWorkModel);
+			db.User.WorkModels.Add(later);
+			Factory.UserService.SaveUser(db.Connection, db.User);
+			using (new SoapServer(18102, db.Connection.ConnectionString, "Test", "secret"))
+			{
+				foreach (TellaLinConnection connection in new[] { db.Connection, Web(18102) })
+				{
+					IUser loaded = Factory.UserService.LoadUser(connection, db.User.Id);
+					Assert.Equal(db.User.DefaultWorkModel.Monday.Id, loaded.DefaultWorkModel.Monday.Id);
+					Assert.Equal(new[] { later.Id }, loaded.WorkModels.ConvertAll(m => m.Id).ToArray());
+					Factory.UserService.SaveUser(connection, loaded);
+					Assert.Equal(1, db.Select("SELECT ID FROM TP_ANWENDER WHERE DEFAULT_WORKMODEL = @p1", db.User.DefaultWorkModel.Id).Rows.Count);
+					Assert.Equal(1, db.Select("SELECT PROPERTY FROM TP_ANWENDER_WORKMODELLIST WHERE PARENTOBJECT = @p1", db.User.Id).Rows.Count);
+				}
 			}
 		}
 

@@ -81,6 +81,13 @@ namespace TellaLin.Dao.Projects
 			get { return this.taskList; }
 			set { this.taskList = value; }
 		}
+
+		/// <summary>The project's tasks as they cross the web: the list of IProject.TaskList.</summary>
+		public TaskStub[] Tasks
+		{
+			get { return this.taskList == null ? null : this.taskList.ConvertAll(delegate(ITask task) { return (TaskStub)task; }).ToArray(); }
+			set { this.taskList = value == null ? new List<ITask>() : new List<ITask>(value); }
+		}
 	}
 
 	/// <summary>

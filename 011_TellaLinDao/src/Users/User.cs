@@ -134,6 +134,19 @@ namespace TellaLin.Dao.Users
 			get { return this.defaultWorkModel; }
 			set { this.defaultWorkModel = value; }
 		}
+
+		/// <summary>The user's work models as they cross the web: the list of IUser.WorkModels.</summary>
+		public WorkModelStub[] WorkModelList
+		{
+			get { return this.workModels == null ? null : this.workModels.ConvertAll(delegate(IWorkModel model) { return (WorkModelStub)model; }).ToArray(); }
+			set { this.workModels = value == null ? new List<IWorkModel>() : new List<IWorkModel>(value); }
+		}
+		/// <summary>The user's default work model as it crosses the web: IUser.DefaultWorkModel.</summary>
+		public WorkModelStub DefaultWorkModelStub
+		{
+			get { return (WorkModelStub)this.defaultWorkModel; }
+			set { this.defaultWorkModel = value; }
+		}
 		ITpWatcherSettings IUser.WatcherSettings
 		{
 			get { return this.watcherSettings; }

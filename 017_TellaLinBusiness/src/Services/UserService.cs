@@ -71,7 +71,7 @@ namespace TellaLin.Business
 				user.LogonName, user.UserName, user.Md5PassHash, (int)user.Rights, user.DefaultChargingJourneyTime, user.DefaultAnnualVacation, user.SelfEmployed,
 				user.DefaultMaximumOvertime, overtimeKey, user.DefaultRemainingLeaveAsDays, user.PreviousOvertime, user.PreviousSickdays, user.DefaultBeginOfWork,
 				user.DefaultWorkModel, user.LastUpdate, user.LastUpdateBy, user.Id);
-			foreach (IWorkModel model in models)
+			foreach (IWorkModel model in user.WorkModels ?? models)
 			{
 				if (Query(connection, "SELECT PROPERTY FROM TP_ANWENDER_WORKMODELLIST WHERE PARENTOBJECT = @p01 AND PROPERTY = @p02", user.Id, model.Id).Rows.Count == 0)
 					Run(connection, "INSERT INTO TP_ANWENDER_WORKMODELLIST (PARENTOBJECT, PROPERTY) VALUES (@p01, @p02)", user.Id, model.Id);
@@ -84,7 +84,7 @@ namespace TellaLin.Business
 		public IUser LoadUser(ITellaLinConnection connection, Guid userId)
 		{
 			DataTable table = Query(connection, "SELECT " + Columns + " FROM TP_ANWENDER WHERE ID = @p01", userId);
-			return table.Rows.Count > 0 ? ToUser(table.Rows[0]) : null;
+			return table.Rows.Count > 0 ? ToUser(connection, table.Rows[0]) : null;
 		}
 
 		/// <summary>The id of the user with the logon name; Guid.Empty when none is stored.</summary>
@@ -102,11 +102,12 @@ namespace TellaLin.Business
 				: Query(connection, "SELECT " + Columns + " FROM TP_ANWENDER WHERE lower(LOGON) = lower(@p01) ORDER BY LOGON", searchCriteria.LogonName);
 			List<IUser> users = new List<IUser>();
 			foreach (DataRow row in table.Rows)
-				users.Add(ToUser(row));
+				users.Add(ToUser(connection, row));
 			return users;
 		}
 
-		private static IUser ToUser(DataRow row)
+		/// <summary>The user of the row with his linked work models and his default one, each loaded by the work model service.</summary>
+		private static IUser ToUser(ITellaLinConnection connection, DataRow row)
 		{
 			UserStub user = new UserStub();
 			user.Id = Value<Guid>(row, "ID");
@@ -130,6 +131,17 @@ namespace TellaLin.Business
 			user.CreatedBy = Value<Guid>(row, "CREATED_BY");
 			user.LastUpdate = Value<DateTime>(row, "LASTUPDATE");
 			user.LastUpdateBy = Value<Guid>(row, "LASTUPDATE_BY");
+			IUser loaded = user;
+			foreach (DataRow link in Query(connection, "SELECT PROPERTY FROM TP_ANWENDER_WORKMODELLIST WHERE PARENTOBJECT = @p01", user.Id).Rows)
+			{
+				IWorkModel model = Factory.WorkModelService.LoadWorkModel(connection, Value<Guid>(link, "PROPERTY"));
+				if (model != null)
+					loaded.WorkModels.Add(model);
+			}
+			Guid defaultId = Value<Guid>(row, "DEFAULT_WORKMODEL");
+			loaded.DefaultWorkModel = loaded.WorkModels.Find(delegate(IWorkModel model) { return model.Id == defaultId; });
+			if (loaded.DefaultWorkModel == null && defaultId != Guid.Empty)
+				loaded.DefaultWorkModel = Factory.WorkModelService.LoadWorkModel(connection, defaultId);
 			return user;
 		}
 
