@@ -68,7 +68,7 @@ namespace TellaLin.Utils
 				}
 				catch (Exception)
 				{
-					logonUser = null;
+					throw; // a failed look-up grants no rights: only a user that is not stored gets the stand-in below
 				}
 			}
 			if (logonUser == null)

@@ -212,8 +212,7 @@ namespace TellaLin.Xtras
             ITellaLinConnection connection = PrilaVia.Utils.ObjectHelper.Clone<TellaLinConnection, ITellaLinConnection>(originalConnection);
             
             // Read before the wizard changes the principal. identity.Value throws when no identity
-            // is set; on the cancel path that is caught and logged, but on the no-rights path
-            // below it propagates.
+            // is set; on the cancel and the no-rights path that is caught and logged.
             Guid? identity = Utils.ApplicationHelper.Identity;
 
             aDialog.Tag = connection;
@@ -271,10 +270,17 @@ namespace TellaLin.Xtras
 
                     if (originalConnection != null)
                     {
-                        IUser oldUser = Facade.Factory.UserService.LoadUser(originalConnection, identity.Value);
+                        try
+                        {
+                            IUser oldUser = Facade.Factory.UserService.LoadUser(originalConnection, identity.Value);
 
-                        ApplicationHelper.InitTellaLinPrincipal(originalConnection);
-                        ApplicationHelper.SetTellaLinIdentity(originalConnection, oldUser);
+                            ApplicationHelper.InitTellaLinPrincipal(originalConnection);
+                            ApplicationHelper.SetTellaLinIdentity(originalConnection, oldUser);
+                        }
+                        catch (Exception ex)
+                        {
+                            Facade.Factory.TechLogService.LogWarning(typeof(TellaLinHelper), ex.Message);
+                        }
                     }
 
                     return originalConnection;
@@ -376,9 +382,8 @@ namespace TellaLin.Xtras
             if (xml == null) return null;
 
             // The timestamp is computed once, so every appender file in this run gets the same
-            // value; "hh" is the 12-hour clock with no AM/PM, so runs twelve hours apart produce
-            // the same text.
-            String tsValue = DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss");
+            // value; "HH" is the 24-hour clock, so runs twelve hours apart get their own files.
+            String tsValue = DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
             XmlElement configNode = (XmlElement)xml.SelectSingleNode(@"/configuration/log4net");
             if (configNode == null) return null;
             XmlNodeList appenders = configNode.SelectNodes(@"appender/file");
