@@ -70,6 +70,27 @@ namespace TellaLin.Tests
 		}
 
 		[Fact]
+		public void ChangeDialogWithoutActiveEntryShowsNeitherBreakNorGoOn()
+		{
+			TestDatabase db = new TestDatabase();
+			bool breakVisible = true, goOnVisible = true;
+			using (TellaLin.Watcher.Dialogs.ChangeProjectDialog dialog = new TellaLin.Watcher.Dialogs.ChangeProjectDialog(db.Connection, db.User.Id))
+				Assert.Equal(1, Ui.Answering(() => dialog.ShowDialog(), form =>
+				{
+					if (form != dialog)
+					{
+						form.Close();
+						return;
+					}
+					breakVisible = Ui.Field<Button>(form, "cmdBreak").Visible;
+					goOnVisible = Ui.Field<Button>(form, "cmdGoOn").Visible;
+					form.DialogResult = DialogResult.Cancel;
+				}));
+			Assert.False(breakVisible);
+			Assert.False(goOnVisible);
+		}
+
+		[Fact]
 		public void HiddenTipStaysHidden()
 		{
 			TestDatabase db = new TestDatabase();

@@ -232,6 +232,42 @@ namespace TellaLin.Tests
 		}
 
 		[Fact]
+		public void MinuteUpdateFromItsThreadIsAppliedOnTheUiThread()
+		{
+			using (WatcherNotification watcher = Start(false))
+			{
+				Call(watcher, "UpdateLoggingState");
+				Factory.TimeEntryLoggingService.StartWorkTimeLogging(db.Connection, db.User.Id, db.Alpha.Id, "Design");
+				FieldInfo shownState = typeof(WatcherNotification).GetField("loggingState", BindingFlags.Instance | BindingFlags.NonPublic);
+				Thread timer = new Thread(() => Call(watcher, "OnUpdateContext"));
+				timer.IsBackground = true;
+				timer.Start();
+				// This thread pumps no messages yet, so the update waits for it.
+				Assert.False(timer.Join(1000));
+				Assert.Equal(TimeEntryLoggingState.StandBy, shownState.GetValue(watcher));
+				DateTime until = DateTime.Now.AddSeconds(30);
+				while (timer.IsAlive && DateTime.Now < until)
+					Application.DoEvents();
+				Assert.Equal(TimeEntryLoggingState.InProgress, shownState.GetValue(watcher));
+			}
+		}
+
+		[Fact]
+		public void StartWithAFailingUserLookUpGrantsNoRights()
+		{
+			db.Select("ALTER TABLE TP_ANWENDER RENAME TO TP_ANWENDER_GONE");
+			TellaLin.Dao.Users.UserStub viewer = new TellaLin.Dao.Users.UserStub();
+			viewer.Rights = TellaLin.Dao.Users.UserRights.View;
+			Thread.CurrentPrincipal = new TellaLinPrincipal(viewer, new TellaLinIdentity(viewer));
+			using (WatcherNotification watcher = new WatcherNotification())
+			{
+				watcher.Connection = db.Connection;
+				Assert.ThrowsAny<Exception>(() => Ui.Answering(watcher.InitialLoad));
+				Assert.False(Thread.CurrentPrincipal.IsInRole("TimeAdmin"));
+			}
+		}
+
+		[Fact]
 		public void PrincipalSwitchesToAnotherUserAfterHisPassword()
 		{
 			TellaLin.Dao.Users.IUser other = Factory.UserService.CreateUser(db.Connection, "other");

@@ -210,7 +210,7 @@ namespace TellaLin.Watcher
 			settings = isConnected ?
 				Factory.ConfigurationProvider.LoadTpWatcherSettings(Connection, ApplicationHelper.Principal.Value) :
 				null;
-			if (settings != null && !settings.EnableProjectQuickSelection && contextMenu != null)
+			if (settings != null && !settings.EnableProjectQuickSelection && contextMenu != null && lastUsedProjects == null)
 				return; // Nichts zu tun ...
 
 			List<ILastUsedProject> projects = null;
@@ -1041,6 +1041,14 @@ namespace TellaLin.Watcher
 
 		public void UpdateLoggingState()
 		{
+			Control owner = Control.FromHandle(this.handle);
+			if (owner.InvokeRequired)
+			{
+				// The logging state and the menu belong to the UI thread: a background thread hands the update to it.
+				owner.Invoke(new MethodInvoker(this.UpdateLoggingState));
+				return;
+			}
+
 			TimeEntryLoggingState loggingState = IsConnected ? Factory.TimeEntryLoggingService.GetUserLoggingState(this.Connection, ApplicationHelper.Identity.Value)
 				: TimeEntryLoggingState.StandBy;
 
@@ -1065,11 +1073,13 @@ namespace TellaLin.Watcher
 			try
 			{
 				ITimeEntryLoggingService service = Factory.TimeEntryLoggingService;
-				TimeEntryDialog dialog = new TimeEntryDialog(Connection, ApplicationHelper.Principal.Value,
-					ObjectHelper.ForceClone<ActiveTimeEntryStub, IActiveTimeEntry>(service.LoadActiveTimeEntry(Connection, ApplicationHelper.Identity.Value)), TimeEntryContextEnumeration.Logging, false);
-				openedDialog = dialog;
-				if (dialog.ShowDialog() == DialogResult.OK)
-					activeTimeEntry = service.SaveActiveTimeEntry(Connection, dialog.TimeEntry as IActiveTimeEntry);
+				using (TimeEntryDialog dialog = new TimeEntryDialog(Connection, ApplicationHelper.Principal.Value,
+					ObjectHelper.ForceClone<ActiveTimeEntryStub, IActiveTimeEntry>(service.LoadActiveTimeEntry(Connection, ApplicationHelper.Identity.Value)), TimeEntryContextEnumeration.Logging, false))
+				{
+					openedDialog = dialog;
+					if (dialog.ShowDialog() == DialogResult.OK)
+						activeTimeEntry = service.SaveActiveTimeEntry(Connection, dialog.TimeEntry as IActiveTimeEntry);
+				}
 			}
 			catch (Exception ex)
 			{

@@ -220,7 +220,8 @@ namespace TellaLin.Watcher.Dialogs
 		{
 			try
 			{
-				cboTasks.Text = activeTimeEntry.Description;
+				if (activeTimeEntry != null)
+					cboTasks.Text = activeTimeEntry.Description;
 
 				// The button flags come from the user's rights, the project settings and the
 				// logging state of the active entry.
