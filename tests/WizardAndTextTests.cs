@@ -118,6 +118,24 @@ namespace TellaLin.Tests
 		}
 
 		[Fact]
+		public void StartedAgainThePagesOfTheEarlierRunLeave()
+		{
+			Page first = new Page("first");
+			Page second = new Page("second");
+			first.Next = second;
+			using (AssistentDialog dialog = new AssistentDialog("TpFlow"))
+			{
+				dialog.StartAssistent(first, "Wizard");
+				Click(dialog, "OnNextClick");
+				dialog.StartAssistent(new Page("again"), "Wizard");
+				Assert.False(dialog.Controls.Contains(second));
+				Assert.Null(Ui.Field<Delegate>(second, "onCanFinishChanged"));
+				Assert.Null(Ui.Field<Delegate>(first, "onIsNextStepEnabledChanged"));
+				Assert.False(BackEnabled(dialog));
+			}
+		}
+
+		[Fact]
 		public void SamePageStaysWithoutHistoryAndNullEndsWithOk()
 		{
 			Page only = new Page("only");

@@ -163,7 +163,8 @@ namespace CtrlState
                     // Without the resource an empty configuration is used. Its StateHash stays
                     // null, so stateSection stays null and Refresh does nothing.
                     if (stream != null)
-                        configuration = (SerializableUIPConfigSection)x.Deserialize(stream);
+                        using (stream)
+                            configuration = (SerializableUIPConfigSection)x.Deserialize(stream);
                     else
                         configuration = new SerializableUIPConfigSection();
 

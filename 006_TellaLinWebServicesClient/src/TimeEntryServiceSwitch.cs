@@ -278,11 +278,13 @@ namespace TellaLin.WebServicesClient
     {
       if (UseWebService(connection))
       {
-        // Each entry is cloned into a TimeEntryStub and sent as an array; the remote copy clears
-        // no cached summaries here.
+        // Each entry is cloned into a TimeEntryStub and sent as an array; the copies land on
+        // baseDate, so that month's cached summaries of the user are cleared afterwards.
         var array = ObjectHelper.CloneCollection<TimeEntryStub, ITimeEntry>(entriesToCopy);
 
         WebService(connection).CopyEntries(userId, array.ToArray(), baseDate);
+
+        Facade.Factory.SummaryServiceCache.RemoveSummariesFromCache(userId, baseDate.Month, baseDate.Year, true);
       }
       else
         Service.CopyEntries(connection, userId, entriesToCopy, baseDate);

@@ -268,11 +268,22 @@ namespace PrilaVia.Windows
         public AssistentDialog(string pLocalizationSource) : base(pLocalizationSource) { InitializeComponent(); }
 
         /// <summary>
-        /// Clears the history, so a second start never offers Back into an earlier run.
+        /// Clears the history, so a second start never offers Back into an earlier run; the pages
+        /// of that run leave the form and the dialog's handlers.
         /// </summary>
         public void StartAssistent(AssistentControl controlObject, string title)
         {
             businessTitle = title;
+            if (currentShownControl != null)
+            {
+                Controls.Remove(currentShownControl);
+                controlStack.Push(currentShownControl);
+            }
+            foreach (AssistentControl page in controlStack)
+            {
+                page.OnCanFinishChanged -= OnCanFinishChanged;
+                page.IsNextStepEnabledChanged -= OnIsNextStepEnabledChanged;
+            }
             controlStack = new System.Collections.Stack();
             SetCurrentControl(controlObject, true);
         }

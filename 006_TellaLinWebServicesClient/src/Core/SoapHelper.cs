@@ -32,7 +32,7 @@ namespace TellaLin.WebServicesClient.Core
 
         private static string GetNodeText(XmlNode parent, string nodeName)
         {
-            XmlNode node = parent.SelectSingleNode(nodeName);
+            XmlNode node = parent == null ? null : parent.SelectSingleNode(nodeName);
             if (node == null)
             {
                 return string.Empty;
