@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TellaLin.Dao.Core;
 using TellaLin.Dao.Settings;
 using TellaLin.Dao.Users;
 
@@ -26,15 +25,14 @@ namespace TellaLin.UIDataModel.Reports
 
         public Guid Id
         {
-            // Casts to IEntity to reach the explicitly implemented members of the wrapped user.
-            get { return ((IEntity)user).Id; }
-            set { ((IEntity)user).Id = value; }
+            get { return user.Id; }
+            set { user.Id = value; }
         }
 
         public bool IsNew
         {
-            get { return ((IEntity)user).IsNew; }
-            set { ((IEntity)user).IsNew = value; }
+            get { return user.IsNew; }
+            set { user.IsNew = value; }
         }
 
         #endregion
@@ -43,26 +41,26 @@ namespace TellaLin.UIDataModel.Reports
 
         public Guid CreatedBy
         {
-            get { return ((IAuditEntity)user).CreatedBy; }
-            set { ((IAuditEntity)user).CreatedBy = value; }
+            get { return user.CreatedBy; }
+            set { user.CreatedBy = value; }
         }
 
         public DateTime Created
         {
-            get { return ((IAuditEntity)user).Created; }
-            set { ((IAuditEntity)user).Created = value; }
+            get { return user.Created; }
+            set { user.Created = value; }
         }
 
         public Guid LastUpdateBy
         {
-            get { return ((IAuditEntity)user).LastUpdateBy; }
-            set { ((IAuditEntity)user).LastUpdateBy = value; }
+            get { return user.LastUpdateBy; }
+            set { user.LastUpdateBy = value; }
         }
 
         public DateTime LastUpdate
         {
-            get { return ((IAuditEntity)user).LastUpdate; }
-            set { ((IAuditEntity)user).LastUpdate = value; }
+            get { return user.LastUpdate; }
+            set { user.LastUpdate = value; }
         }
 
         #endregion
