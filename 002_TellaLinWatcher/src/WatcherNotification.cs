@@ -205,8 +205,7 @@ namespace TellaLin.Watcher
 		#region InitializeMenu
 		void InitializeMenu()
 		{
-			bool isConnected = (IsConnected && ApplicationHelper.Identity != null)
-				;
+			bool isConnected = IsConnected && ApplicationHelper.Identity != null;
 			settings = isConnected ?
 				Factory.ConfigurationProvider.LoadTpWatcherSettings(Connection, ApplicationHelper.Principal.Value) :
 				null;
@@ -1102,9 +1101,7 @@ namespace TellaLin.Watcher
 			{
 				IActiveTimeEntry activeTimeEntry = Factory.TimeEntryLoggingService.LoadActiveTimeEntry(this.connection, ApplicationHelper.Identity.Value);
 
-				if (
-						Factory.TimeEntryLoggingService.GetTimeEntryLoggingState(activeTimeEntry) == TimeEntryLoggingState.WorkTimePaused
-					)
+				if (Factory.TimeEntryLoggingService.GetTimeEntryLoggingState(activeTimeEntry) == TimeEntryLoggingState.WorkTimePaused)
 					return;
 				Factory.TimeEntryLoggingService.StartBreakTimeLogging(this.Connection, ApplicationHelper.Identity.Value);
 				UpdateLoggingState();
@@ -1167,10 +1164,10 @@ namespace TellaLin.Watcher
 
 			try
 			{
-				using (WatcherOptionDialog itd = new WatcherOptionDialog(Connection, ApplicationHelper.Principal.Value, true))
+				using (WatcherOptionDialog dialog = new WatcherOptionDialog(Connection, ApplicationHelper.Principal.Value, true))
 				{
-					openedDialog = itd;
-					itd.ShowDialog(this);
+					openedDialog = dialog;
+					dialog.ShowDialog(this);
 					settings = Factory.ConfigurationProvider.LoadTpWatcherSettings(Connection, ApplicationHelper.Principal.Value);
 				}
 

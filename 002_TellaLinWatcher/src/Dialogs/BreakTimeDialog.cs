@@ -27,7 +27,7 @@ namespace TellaLin.Watcher.Dialogs
 		}
 
 
-		#region Wint Forms Designer
+		#region Windows-Forms-Designer
 
 		private IContainer components = null;
 
