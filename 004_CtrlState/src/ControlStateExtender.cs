@@ -158,13 +158,13 @@ namespace CtrlState
                         return match.Contains( CONFIG_RESOURCE );
                     } );
 
-                    XmlSerializer x = new XmlSerializer(typeof(SerializableUIPConfigSection));
+                    XmlSerializer serializer = new XmlSerializer(typeof(SerializableUIPConfigSection));
                     Stream stream = string.IsNullOrEmpty(resourceName) ? null : asm.GetManifestResourceStream(resourceName);
                     // Without the resource an empty configuration is used. Its StateHash stays
                     // null, so stateSection stays null and Refresh does nothing.
                     if (stream != null)
                         using (stream)
-                            configuration = (SerializableUIPConfigSection)x.Deserialize(stream);
+                            configuration = (SerializableUIPConfigSection)serializer.Deserialize(stream);
                     else
                         configuration = new SerializableUIPConfigSection();
 

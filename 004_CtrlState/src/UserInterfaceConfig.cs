@@ -246,7 +246,7 @@ namespace CtrlState
                 List<IControlElement> list = new List<IControlElement>();
                 foreach ( ControlElement element in Elements )
                 {
-                    list.Add( (IControlElement) element );
+                    list.Add( element );
                 }
                 return list.ToArray();
             }
@@ -337,7 +337,7 @@ namespace CtrlState
                 // A new array is built on every read, one entry per configured section.
                 foreach ( StateSection section in StateSections )
                 {
-                    list.Add( (IStateSection)section );
+                    list.Add( section );
                 }
                 return list.ToArray();
             }
