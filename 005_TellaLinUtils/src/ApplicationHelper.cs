@@ -22,7 +22,7 @@ namespace TellaLin.Utils
 	public class ApplicationHelper
 	{
 		private static readonly PrilaVia.Windows.ReadLocalization reader = PrilaVia.Windows.Localization.Singleton.GetReader("TpCommonDialogs");
-		private static readonly AppSettings appSettings = System.Configuration.ConfigurationManager.GetSection("uipAppSettings") as AppSettings;
+		private static readonly AppSettings appSettings = System.Configuration.ConfigurationManager.GetSection(AppSettings.Section) as AppSettings;
 		private static Hashtable principalOverwrite = new Hashtable();
 
 		public static void InitTellaLinPrincipal(ITellaLinConnection connection, IUser logonUser)
@@ -62,14 +62,8 @@ namespace TellaLin.Utils
 			IUser logonUser = null;
 			if (!connection.IsEmpty)
 			{
-				try
-				{
-					logonUser = Factory.UserService.GetCurrentUser(connection);
-				}
-				catch (Exception)
-				{
-					throw; // a failed look-up grants no rights: only a user that is not stored gets the stand-in below
-				}
+				// A failed look-up is thrown and grants no rights: only a user that is not stored gets the stand-in below.
+				logonUser = Factory.UserService.GetCurrentUser(connection);
 			}
 			if (logonUser == null)
 			{
@@ -155,7 +149,7 @@ namespace TellaLin.Utils
 			string message = parentReader.GetRegisteredString(parentWindow, resource);
             if ((parameters != null) && (parameters.Length > 0))
             {
-                message = string.Format(message, parameters as object[]);
+                message = string.Format(message, parameters);
             }
 			Factory.TechLogService.LogInformation(parentWindow.GetType(), message);
 			return MessageBox.Show(

@@ -19,8 +19,8 @@ namespace TellaLin.Utils
 
         public static string GetAssemblyVersion()
         {
-            Assembly ass = Assembly.GetAssembly(typeof(ReportHelper));
-            return ass.GetName().Version.ToString();
+            Assembly assembly = Assembly.GetAssembly(typeof(ReportHelper));
+            return assembly.GetName().Version.ToString();
         }
     }
 }
