@@ -50,9 +50,7 @@ namespace TellaLin.WebServicesClient.Core
             }
             BinaryFormatter serializer = new BinaryFormatter();
             serializer.Binder = new ExceptionTypeBinder();
-#pragma warning disable
             byte[] objectBytes = Convert.FromBase64String(serialized);
-#pragma warning restore
             using (MemoryStream objectStream = new MemoryStream(objectBytes))
             {
                 try

@@ -6,7 +6,7 @@ namespace TellaLin.WebServicesClient.Generic {
     using System.Xml.Serialization;
     
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Web2Proxy", "1.0.0.0")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "1.0.0.0")]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(TellaLin.Dao.Core.EntityStub))]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]

@@ -8,7 +8,7 @@ namespace TellaLin.WebServicesClient.Generic {
     using TellaLin.Dao.Licensing;
     
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Web2Proxy", "1.0.0.0")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "1.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="TpClientLicensingServiceSoap", Namespace="http://host.example")]
