@@ -365,23 +365,22 @@ namespace TellaLin.Updates
 
         private static void WriteWorkday(ITpDatabase persister, IWorkday workday)
         {
-            object[] p = new object[] { workday.EndOfBreak, workday.Id, workday.BeginOfBreak, workday.EstimatedWorkTime, workday.IsBreakDefined, workday.IsTimeFrameDefined,
+            object[] param = new object[] { workday.EndOfBreak, workday.Id, workday.BeginOfBreak, workday.EstimatedWorkTime, workday.IsBreakDefined, workday.IsTimeFrameDefined,
 			workday.BeginOfWork, workday.HasToWork, workday.EndOfWork };
 
             string sql = persister.PrepareSql("INSERT INTO [TP_WORKDAYMODEL] ( [ENDOFBREAK], [ID], [BEGINOFBREAK], [WORKTIME], [BREAK_DEFINED], [TIMEFRAME_DEFINED], [BEGINOFWORK], [HASTOWORK], [ENDOFWORK]) VALUES ( @p01, @p02, @p03, @p04, @p05, @p06, @p07, @p08, @p09)");
 
-            persister.ExecuteWithParameter(sql, p);
+            persister.ExecuteWithParameter(sql, param);
         }
 
         /// <summary>
-        /// Returns the column value, or defaultValue when it is DBNull. The parameter row holds a
-        /// column name.
+        /// Returns the column value, or defaultValue when it is DBNull.
         /// </summary>
-        private static object nvl(DataRow anwender, string row, object defaultValue)
+        private static object nvl(DataRow anwender, string column, object defaultValue)
         {
-            if (anwender[row] == DBNull.Value)
+            if (anwender[column] == DBNull.Value)
                 return defaultValue;
-            return anwender[row];
+            return anwender[column];
         }
 
 
