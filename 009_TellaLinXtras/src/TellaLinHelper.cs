@@ -97,8 +97,7 @@ namespace TellaLin.Xtras
                 if (!isUpdateAvailable) return;
 
                 AssistentDialog dialog = new AssistentDialog("TpFlow");
-
-                        dialog.StartAssistent(new WebUpdateFoundControl(info, result), title);
+                dialog.StartAssistent(new WebUpdateFoundControl(info, result), title);
 
                 dialog.ShowDialog();
             }
