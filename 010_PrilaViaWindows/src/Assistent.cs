@@ -388,9 +388,9 @@ namespace PrilaVia.Windows
                 currentShownControl.Cancel();
             if (controlStack.Count > 0)
             {
-                AssistentControl hControl = (AssistentControl)controlStack.Pop();
+                AssistentControl previousControl = (AssistentControl)controlStack.Pop();
                 Controls.Remove(currentShownControl);
-                SetCurrentControl(hControl, false);
+                SetCurrentControl(previousControl, false);
             }
         }
 
